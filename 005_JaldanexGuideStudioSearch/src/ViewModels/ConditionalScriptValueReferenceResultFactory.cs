@@ -1,0 +1,14 @@
+using System.ComponentModel.Composition;
+using Jaldanex.Guide.Studio.Model.Elements.Script;
+
+namespace Jaldanex.Guide.Studio.Search.ViewModels
+{
+    /// <summary>
+    /// This factory handles script trigger references owned by conditional scripts.
+    /// </summary>
+    [Export(typeof(IReferenceSearchResultFactory))]
+    internal class ConditionalScriptValueReferenceResultFactory :
+        ScriptElementReferenceResultFactoryBase<IConditionalScript>
+    {
+    }
+}
