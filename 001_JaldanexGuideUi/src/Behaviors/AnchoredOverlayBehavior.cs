@@ -1,5 +1,4 @@
 using Jaldanex.Guide.Ui.Virtualization;
-using Jaldanex.Guide.Utilities.Exceptions;
 using System.Windows;
 using System.Windows.Interactivity;
 using Point = System.Windows.Point;

@@ -14,6 +14,6 @@ namespace Jaldanex.Guide.Ui.Mvvm
 
         Warning,
 
-        Info
+        Information
     }
 }

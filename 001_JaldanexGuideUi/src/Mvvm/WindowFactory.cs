@@ -13,7 +13,7 @@ namespace Jaldanex.Guide.Ui.Mvvm
         {
             if (viewModel == null)
             {
-                throw new ArgumentException("viewModel");
+                throw new ArgumentNullException("viewModel");
             }
 
             var viewModelType = viewModel.GetType();

@@ -8,7 +8,6 @@ using Jaldanex.Guide.Ui.Mvvm;
 using Jaldanex.Guide.Ui.Misc;
 
 using Prism.Commands;
-using Microsoft.WindowsAPICodePack.Dialogs;
 using Jaldanex.Guide.Properties;
 
 namespace Jaldanex.Guide.Ui.Tools

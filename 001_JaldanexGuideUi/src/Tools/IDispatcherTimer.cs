@@ -2,7 +2,6 @@ using log4net;
 using System;
 using System.Windows.Threading;
 
-using Jaldanex.Guide.Utilities.Exceptions;
 
 namespace Jaldanex.Guide.Ui.Tools
 {

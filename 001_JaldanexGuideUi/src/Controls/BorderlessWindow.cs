@@ -1,0 +1,20 @@
+using System.Windows;
+using System.Windows.Input;
+
+namespace Jaldanex.Guide.Ui.Controls
+{
+    /// <summary>
+    /// A window whose style draws its own caption; the caption's close button sends
+    /// <see cref="SystemCommands.CloseWindowCommand"/>.
+    /// </summary>
+    public class BorderlessWindow : Window
+    {
+        /// <summary>
+        /// Creates the window and lets it close on <see cref="SystemCommands.CloseWindowCommand"/>.
+        /// </summary>
+        public BorderlessWindow()
+        {
+            CommandBindings.Add(new CommandBinding(SystemCommands.CloseWindowCommand, (sender, e) => SystemCommands.CloseWindow(this)));
+        }
+    }
+}
