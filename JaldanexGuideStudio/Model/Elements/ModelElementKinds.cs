@@ -1,0 +1,89 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Jaldanex.Guide.Studio.Model.Elements.StateMachine;
+using Jaldanex.Guide.Studio.Model.Elements.StateMachine.Specialized;
+
+namespace Jaldanex.Guide.Studio.Model.Elements
+{
+    /// <summary>
+    /// The kinds of model elements by their stored name (the class name; a tagged class adds its tag, as "State&lt;Logic&gt;").
+    /// </summary>
+    public static class ModelElementKinds
+    {
+        private static readonly Dictionary<string, Type> TypesByKind = new Dictionary<string, Type>();
+        private static readonly Dictionary<Type, string> KindsByType = new Dictionary<Type, string>();
+
+        static ModelElementKinds()
+        {
+            var tags = new[] { typeof(Logic), typeof(Haptic) };
+            foreach (var type in typeof(ModelElement).Assembly.GetTypes()
+                         .Where(t => typeof(ModelElement).IsAssignableFrom(t) && !t.IsAbstract))
+            {
+                if (!type.IsGenericTypeDefinition)
+                {
+                    Register(type);
+                }
+                else if (type.GetGenericArguments().Length == 1 && type.GetGenericArguments()[0].GetGenericParameterConstraints().Contains(typeof(IStateTag)))
+                {
+                    foreach (var tag in tags)
+                    {
+                        Register(type.MakeGenericType(tag));
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Registers an element class under its kind name.
+        /// </summary>
+        public static void Register(Type type)
+        {
+            lock (TypesByKind)
+            {
+                var kind = KindOf(type);
+                TypesByKind[kind] = type;
+                KindsByType[type] = kind;
+            }
+        }
+
+        /// <summary>
+        /// The kind name of an element class.
+        /// </summary>
+        public static string GetKind(Type type)
+        {
+            lock (TypesByKind)
+            {
+                return KindsByType.TryGetValue(type, out var kind) ? kind : KindOf(type);
+            }
+        }
+
+        /// <summary>
+        /// Creates an element of the kind.
+        /// </summary>
+        public static ModelElement Create(string kind)
+        {
+            Type type;
+            lock (TypesByKind)
+            {
+                if (!TypesByKind.TryGetValue(kind, out type))
+                {
+                    throw new InvalidOperationException($"Unknown model element kind '{kind}'.");
+                }
+            }
+
+            return (ModelElement)Activator.CreateInstance(type);
+        }
+
+        private static string KindOf(Type type)
+        {
+            if (!type.IsGenericType)
+            {
+                return type.Name;
+            }
+
+            var name = type.Name.Substring(0, type.Name.IndexOf('`'));
+            return name + "<" + string.Join(",", type.GetGenericArguments().Select(a => a.Name)) + ">";
+        }
+    }
+}
