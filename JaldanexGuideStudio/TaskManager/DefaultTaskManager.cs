@@ -1,0 +1,21 @@
+using System;
+using System.ComponentModel.Composition;
+using System.Threading.Tasks;
+using Jaldanex.Guide.Studio.Model.Actions;
+
+namespace Jaldanex.Guide.Studio.TaskManager
+{
+    /// <summary>
+    /// The program's <see cref="ITaskManager"/>: the queue of <see cref="ModelAction"/>.
+    /// </summary>
+    [Export(typeof(ITaskManager))]
+    [PartCreationPolicy(CreationPolicy.Shared)]
+    public class DefaultTaskManager : ITaskManager
+    {
+        /// <inheritdoc />
+        public Task<T> Enqueue<T>(Func<T> work)
+        {
+            return ModelAction.Enqueue(work);
+        }
+    }
+}
