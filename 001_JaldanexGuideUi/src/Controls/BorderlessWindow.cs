@@ -10,10 +10,12 @@ namespace Jaldanex.Guide.Ui.Controls
     public class BorderlessWindow : Window
     {
         /// <summary>
-        /// Creates the window and lets it close on <see cref="SystemCommands.CloseWindowCommand"/>.
+        /// Creates the window centred on its owner and lets it close on <see cref="SystemCommands.CloseWindowCommand"/>.
         /// </summary>
         public BorderlessWindow()
         {
+            // Not a dependency property, so no style can set it.
+            WindowStartupLocation = WindowStartupLocation.CenterOwner;
             CommandBindings.Add(new CommandBinding(SystemCommands.CloseWindowCommand, (sender, e) => SystemCommands.CloseWindow(this)));
         }
     }
