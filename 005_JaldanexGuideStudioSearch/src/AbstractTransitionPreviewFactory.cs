@@ -3,6 +3,7 @@ using Jaldanex.Guide.Studio.Model.Elements.StateMachine;
 using Jaldanex.Guide.Studio.Model.Elements.StateMachine.Specialized;
 using Jaldanex.Guide.Studio.Workbench;
 using Jaldanex.Guide.Studio.Workbench.Controller;
+using Jaldanex.Guide.Studio.Search.ViewModels;
 
 namespace Jaldanex.Guide.Studio.Search
 {

@@ -5,6 +5,7 @@ using Jaldanex.Guide.Studio.Model.Elements.Event;
 using Jaldanex.Guide.Studio.Model.Elements.StateMachine;
 using Jaldanex.Guide.Studio.Model.Elements.StateMachine.Specialized;
 using Jaldanex.Guide.Studio.UI.Search;
+using Jaldanex.Guide.Studio.Search.ViewModels;
 
 namespace Jaldanex.Guide.Studio.Search
 {

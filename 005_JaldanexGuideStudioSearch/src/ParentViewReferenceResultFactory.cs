@@ -4,6 +4,7 @@ using Jaldanex.Guide.Studio.Model.Elements;
 using Jaldanex.Guide.Studio.Model.Elements.Widget;
 using Jaldanex.Guide.Studio.TypeSystem.BaseTypes;
 using Jaldanex.Guide.Studio.UI.Search;
+using Jaldanex.Guide.Studio.Search.ViewModels;
 
 namespace Jaldanex.Guide.Studio.Search
 {

@@ -4,6 +4,7 @@ using Jaldanex.Guide.Studio.Model.Elements.Templates;
 using Jaldanex.Guide.Studio.Model.Elements.Widget;
 using Jaldanex.Guide.Studio.SceneController;
 using Jaldanex.Guide.Studio.Workbench.Controller;
+using Jaldanex.Guide.Studio.Search.ViewModels;
 
 namespace Jaldanex.Guide.Studio.Search
 {

@@ -2,6 +2,7 @@ using System.ComponentModel.Composition;
 using Jaldanex.Guide.Studio.Model.Elements;
 using Jaldanex.Guide.Studio.Model.Elements.Templates;
 using Jaldanex.Guide.Studio.Model.Elements.Widget;
+using Jaldanex.Guide.Studio.Search.ViewModels;
 
 namespace Jaldanex.Guide.Studio.Search
 {

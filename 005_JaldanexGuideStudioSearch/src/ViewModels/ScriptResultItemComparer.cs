@@ -119,7 +119,7 @@ namespace Jaldanex.Guide.Studio.Search.ViewModels
         {
             var locationX = itemX.Part.GetLocation();
             var locationY = itemY.Part.GetLocation();
-            return locationX.Positon - locationY.Positon;
+            return locationX.Position - locationY.Position;
         }
 
         /// <summary>
@@ -205,7 +205,7 @@ namespace Jaldanex.Guide.Studio.Search.ViewModels
             }
 
             // Otherwise, we rely on the uniqueness of object address in current search result set
-            return scriptParentX.GetHashCode() - scriptParentY.GetHashCode();
+            return scriptParentX.GetHashCode().CompareTo(scriptParentY.GetHashCode());
         }
 
         private int ComparePathNames(IModelPart scriptParentX, IModelPart scriptParentY, Func<IModelPart, IProjectContext, string> nameGetter)
