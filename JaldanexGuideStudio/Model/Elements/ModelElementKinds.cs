@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Jaldanex.Guide.Studio.Model.Elements.StateMachine;
 using Jaldanex.Guide.Studio.Model.Elements.StateMachine.Specialized;
 
@@ -17,7 +18,7 @@ namespace Jaldanex.Guide.Studio.Model.Elements
         static ModelElementKinds()
         {
             var tags = new[] { typeof(Logic), typeof(Haptic) };
-            foreach (var type in typeof(ModelElement).Assembly.GetTypes()
+            foreach (var type in LoadableTypes()
                          .Where(t => typeof(ModelElement).IsAssignableFrom(t) && !t.IsAbstract))
             {
                 if (!type.IsGenericTypeDefinition)
@@ -31,6 +32,19 @@ namespace Jaldanex.Guide.Studio.Model.Elements
                         Register(type.MakeGenericType(tag));
                     }
                 }
+            }
+        }
+
+        // Types deriving from WPF classes may not load (e.g. on the plain runtime): only those that load count.
+        private static IEnumerable<Type> LoadableTypes()
+        {
+            try
+            {
+                return typeof(ModelElement).Assembly.GetTypes();
+            }
+            catch (ReflectionTypeLoadException e)
+            {
+                return e.Types.Where(t => t != null);
             }
         }
 

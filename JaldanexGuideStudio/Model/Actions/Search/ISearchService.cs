@@ -13,5 +13,11 @@ namespace Jaldanex.Guide.Studio.Model.Actions.Search
         /// where it occurs, as one lazy batch per top-level element; read each batch on the UI thread.
         /// </summary>
         IEnumerable<IEnumerable<IModelPart>> Find(IProjectContext projectContext, string searchText);
+
+        /// <summary>
+        /// Finds the references to the part: those the model holds, and for a data item or an
+        /// event the places in script texts that name it.
+        /// </summary>
+        IEnumerable<ReferencePart> FindReferences(IProjectContext projectContext, IModelPart referenced);
     }
 }

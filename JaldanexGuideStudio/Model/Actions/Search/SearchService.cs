@@ -3,7 +3,10 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Jaldanex.Guide.Studio.Model.Elements;
+using Jaldanex.Guide.Studio.Model.Elements.Datapool;
+using Jaldanex.Guide.Studio.Model.Elements.Event;
 using Jaldanex.Guide.Studio.Model.Elements.Script;
 using Jaldanex.Guide.Studio.Model.Elements.Value;
 
@@ -28,6 +31,28 @@ namespace Jaldanex.Guide.Studio.Model.Actions.Search
             {
                 yield return FindIn(element, searchText);
             }
+        }
+
+        /// <inheritdoc />
+        public IEnumerable<ReferencePart> FindReferences(IProjectContext projectContext, IModelPart referenced)
+        {
+            var references = projectContext.DatabaseView.FindReferences(referenced);
+            if (!(referenced is IDpItem || referenced is IEvent) || string.IsNullOrEmpty(((INamedModelElement)referenced).Name))
+            {
+                return references;
+            }
+
+            // A script names a data item or an event by its name as a whole word.
+            var name = new Regex(@"\b" + Regex.Escape(((INamedModelElement)referenced).Name) + @"\b");
+            var uses = Descendants((ModelElement)projectContext.Project.Model).OfType<IScriptFunction>()
+                    .SelectMany(script => name.Matches(script.Script ?? string.Empty).Cast<Match>()
+                            .Select(match => new ReferencePart(new TextLocationPart(script, match.Index, match.Length), referenced)));
+            return references.Concat(uses);
+        }
+
+        private static IEnumerable<ModelElement> Descendants(ModelElement element)
+        {
+            return element.Children.SelectMany(Descendants).Prepend(element);
         }
 
         private static IEnumerable<IModelPart> FindIn(ModelElement element, string searchText)
