@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel.Composition.Hosting;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -7,6 +8,10 @@ using Jaldanex.Guide.Studio.Model;
 using Jaldanex.Guide.Ui.Mvvm;
 using Jaldanex.Guide.Ui.Tools;
 using Jaldanex.Guide.Utilities;
+using log4net;
+using log4net.Appender;
+using log4net.Config;
+using log4net.Layout;
 
 namespace Jaldanex.Guide.Studio.App
 {
@@ -39,7 +44,8 @@ namespace Jaldanex.Guide.Studio.App
             using (var allWindowsClosed = new ManualResetEventSlim())
             {
                 // The opened project is the IProjectContext that the main window and the parts import.
-                container.GetExportedValue<IProjectService>().Open(args[0]);
+                var projectContext = container.GetExportedValue<IProjectService>().Open(args[0]);
+                ConfigureLogging(projectContext.GetLogsDirectory());
 
                 var uiFramework = container.GetExportedValue<IUiFramework>();
                 var windowManager = container.GetExportedValue<IWindowManager>();
@@ -58,6 +64,22 @@ namespace Jaldanex.Guide.Studio.App
             }
 
             return 0;
+        }
+
+        /// <summary>
+        /// Sends the program's log to studio.log in the project's log folder.
+        /// </summary>
+        private static void ConfigureLogging(string logsDirectory)
+        {
+            Directory.CreateDirectory(logsDirectory);
+            var appender = new FileAppender
+            {
+                File = Path.Combine(logsDirectory, "studio.log"),
+                AppendToFile = true,
+                Layout = new PatternLayout("%date %-5level %logger - %message%newline%exception")
+            };
+            appender.ActivateOptions();
+            BasicConfigurator.Configure(LogManager.GetRepository(Assembly.GetEntryAssembly()), appender);
         }
     }
 }
