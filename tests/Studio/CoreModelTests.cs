@@ -11,7 +11,7 @@ using Jaldanex.Guide.Studio.Model.StandardTypes.Property;
 using Jaldanex.Guide.Tests.Support;
 using Xunit;
 
-namespace Jaldanex.Guide.Tests.Studio
+namespace Jaldanex.Guide.Tests.CoreModel
 {
     public class CoreModelTests
     {
@@ -77,6 +77,19 @@ namespace Jaldanex.Guide.Tests.Studio
             Assert.Same(deleted, change.OldItems[0]);
             Assert.Null(deleted.Parent);
             Assert.Single(project.Reopen().Project.Model.Events.Items);
+        }
+
+        [Fact]
+        public async Task ReferencesAreFoundAndDanglingOnesDroppedOnSave()
+        {
+            using var project = new ProjectFixture(ProjectJson);
+            var group = project.Module.EventGroups.Items[0];
+            var pressed = project.Module.Events.Items[0];
+            Assert.Equal(new ReferencePart(pressed, group), project.Context.DatabaseView.FindReferences(group).Single());
+
+            await project.Context.Execute(s => ((ModelElement)group).Remove());
+
+            Assert.Null(project.Reopen().Project.Model.Events.Items[0].EventGroup);
         }
 
         [Fact]

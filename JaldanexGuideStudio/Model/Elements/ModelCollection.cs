@@ -125,6 +125,15 @@ namespace Jaldanex.Guide.Studio.Model.Elements
         }
 
         /// <summary>
+        /// Moves an item.
+        /// </summary>
+        protected override void MoveItem(int oldIndex, int newIndex)
+        {
+            base.MoveItem(oldIndex, newIndex);
+            _owner.OnPropertyChanged(Name);
+        }
+
+        /// <summary>
         /// Removes all items.
         /// </summary>
         protected override void ClearItems()

@@ -161,14 +161,6 @@ namespace Jaldanex.Guide.Studio.Model.Elements
             return collection;
         }
 
-        /// <summary>
-        /// The first child of type <typeparamref name="T"/> with this name, or null.
-        /// </summary>
-        protected T GetChild<T>(string name) where T : class
-        {
-            return Children.OfType<T>().FirstOrDefault(c => ((ModelElement)(object)c).Name == name);
-        }
-
         internal void SetParent(ModelElement parent)
         {
             Parent = parent;

@@ -133,7 +133,8 @@ namespace Jaldanex.Guide.Studio.ObjectDatabase
                 case ModelValue modelValue:
                     return new JsonObject { ["$type"] = modelValue.TypeName, ["value"] = WriteValue(modelValue.Value) };
                 case ModelElement element:
-                    return new JsonObject { ["$ref"] = GetPath(element) };
+                    // A reference to an element no longer in the model is dropped.
+                    return element.GetNearest<IModule>() == null ? null : new JsonObject { ["$ref"] = GetPath(element) };
                 case string text:
                     return JsonValue.Create(text);
                 case bool flag:
