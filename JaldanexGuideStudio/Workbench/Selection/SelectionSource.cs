@@ -51,10 +51,5 @@ namespace Jaldanex.Guide.Studio.Workbench.Selection
         /// A jump to an element.
         /// </summary>
         public static readonly SelectionSource Navigation = new SelectionSource("Navigation");
-
-        /// <summary>
-        /// The search.
-        /// </summary>
-        public static readonly SelectionSource Search = new SelectionSource("Search");
     }
 }

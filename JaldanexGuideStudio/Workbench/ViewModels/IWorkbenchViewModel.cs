@@ -32,19 +32,9 @@ namespace Jaldanex.Guide.Studio.Workbench.ViewModels
         IEnumerable<IDockablePartFactory> PartFactories { get; }
 
         /// <summary>
-        /// The last selection handed to the parts.
-        /// </summary>
-        ModelSelection Selection { get; }
-
-        /// <summary>
         /// Opens a new part of the factory <paramref name="factoryId"/> and makes it active.
         /// </summary>
         DockablePartViewModelBase OpenPart(string factoryId);
-
-        /// <summary>
-        /// Closes and disposes <paramref name="part"/>.
-        /// </summary>
-        void ClosePart(DockablePartViewModelBase part);
 
         /// <summary>
         /// Hands <paramref name="selection"/>, published by <paramref name="source"/>, to every open part.

@@ -50,7 +50,9 @@ namespace Jaldanex.Guide.Studio.Workbench.ViewModels
         /// <inheritdoc />
         public ObservableCollection<DockablePartViewModelBase> Parts { get; }
 
-        /// <inheritdoc />
+        /// <summary>
+        /// The last selection handed to the parts.
+        /// </summary>
         public ModelSelection Selection { get; private set; } = ModelSelection.Empty;
 
         /// <summary>
@@ -114,7 +116,9 @@ namespace Jaldanex.Guide.Studio.Workbench.ViewModels
             return part;
         }
 
-        /// <inheritdoc />
+        /// <summary>
+        /// Closes and disposes <paramref name="part"/>; the last open part becomes active when it was.
+        /// </summary>
         public void ClosePart(DockablePartViewModelBase part)
         {
             if (part == null || !Parts.Remove(part))
