@@ -39,7 +39,7 @@ namespace Jaldanex.Guide.Studio.App
         /// <summary>
         /// The window title: the program and the project folder.
         /// </summary>
-        public string Title => "Jaldanex Guide Studio - " + Path.GetFileName(ProjectContext.Location.TrimEnd(Path.DirectorySeparatorChar));
+        public string Title => "Jaldanex Guide Studio - " + Path.GetFileName(ProjectContext.Location);
 
         /// <summary>
         /// One entry per part factory, opening a part of it.
