@@ -4,6 +4,7 @@ using System.Collections.Specialized;
 using System.ComponentModel.Composition.Hosting;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using Jaldanex.Guide.Studio.Controller;
 using Jaldanex.Guide.Studio.Misc;
@@ -118,6 +119,22 @@ namespace Jaldanex.Guide.Tests.Services
             Assert.Equal("raise(Begin); raise(StartLater);", machine.EnterAction.Script);
             Assert.Equal(2, updates);
             Assert.Contains("Halt", File.ReadAllText(Path.Combine(_folder, "project.json")));
+        }
+
+        [Fact]
+        public async Task QueuedActionsRunInOrderAndReportedFailuresDoNotEndTheTask()
+        {
+            var order = new List<string>();
+            var first = _context.Execute(session => order.Add("delete"), ExecutionMode.Queued);
+            var copy = new DelegateAction(() => order.Add("copy"), "copy", default, true).ExecuteQueued();
+            var cancelled = new DelegateAction(() => order.Add("never"), "cancelled", new CancellationToken(true), true);
+            await Assert.ThrowsAnyAsync<OperationCanceledException>(cancelled.ExecuteQueued);
+            await Task.WhenAll(first, copy,
+                new DelegateAction(() => throw new InvalidOperationException(), "failing", default, true).ExecuteQueued());
+
+            Assert.Equal(new[] { "delete", "copy" }, order);
+            await Assert.ThrowsAsync<InvalidOperationException>(() =>
+                new DelegateAction(() => throw new InvalidOperationException(), "failing", default, false).ExecuteQueued());
         }
 
         [Fact]
