@@ -78,6 +78,11 @@ namespace Jaldanex.Guide.Studio.Model
             lock (_lock)
             {
                 _openSessions++;
+                if (_openSessions == 1)
+                {
+                    ModelChangeLog.Start();
+                }
+
                 return new WriteSession(this, _openSessions == 1);
             }
         }
@@ -115,7 +120,13 @@ namespace Jaldanex.Guide.Studio.Model
             lock (_lock)
             {
                 _openSessions--;
-                if (!commit || !outermost)
+                if (!outermost)
+                {
+                    return;
+                }
+
+                ModelChangeLog.Stop(!commit);
+                if (!commit)
                 {
                     return;
                 }

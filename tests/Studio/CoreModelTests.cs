@@ -118,15 +118,23 @@ namespace Jaldanex.Guide.Tests.CoreModel
         }
 
         [Fact]
-        public async Task FailingActionFaultsTaskAndDoesNotCommit()
+        public async Task FailingActionFaultsTaskAndRollsBackWithoutCommit()
         {
-            using var project = new ProjectFixture();
+            using var project = new ProjectFixture(ProjectJson);
+            var events = project.Module.Events.Items;
+            var released = events[1];
 
-            await Assert.ThrowsAsync<InvalidOperationException>(() =>
-                project.Context.Execute(s => throw new InvalidOperationException()));
+            await Assert.ThrowsAsync<InvalidOperationException>(() => project.Context.Execute(s =>
+            {
+                ((ModelElement)released).Name = "Renamed";
+                ((ModelElement)events[0]).Remove();
+                events.Add(new Event { Name = "New" });
+                throw new InvalidOperationException();
+            }));
 
+            Assert.Equal(new[] { "Pressed", "Released" }, events.Select(e => e.Name));
+            Assert.Same(project.Module, events[0].Parent);
             Assert.Equal(0, project.Context.DatabaseView.CheckedOutVersion.Number);
-            Assert.False(File.Exists(project.FilePath));
         }
     }
 }

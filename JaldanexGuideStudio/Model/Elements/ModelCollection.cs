@@ -99,6 +99,7 @@ namespace Jaldanex.Guide.Studio.Model.Elements
 
             element.SetParent(_owner);
             base.InsertItem(index, item);
+            ModelChangeLog.Record(() => RemoveAt(index));
             _owner.OnPropertyChanged(Name);
         }
 
@@ -107,9 +108,11 @@ namespace Jaldanex.Guide.Studio.Model.Elements
         /// </summary>
         protected override void RemoveItem(int index)
         {
-            var element = (ModelElement)(object)this[index];
+            var item = this[index];
+            var element = (ModelElement)(object)item;
             base.RemoveItem(index);
             element.SetParent(null);
+            ModelChangeLog.Record(() => Insert(index, item));
             _owner.OnPropertyChanged(Name);
         }
 
@@ -118,9 +121,11 @@ namespace Jaldanex.Guide.Studio.Model.Elements
         /// </summary>
         protected override void SetItem(int index, T item)
         {
-            ((ModelElement)(object)this[index]).SetParent(null);
+            var old = this[index];
+            ((ModelElement)(object)old).SetParent(null);
             ((ModelElement)(object)item).SetParent(_owner);
             base.SetItem(index, item);
+            ModelChangeLog.Record(() => this[index] = old);
             _owner.OnPropertyChanged(Name);
         }
 
@@ -130,6 +135,7 @@ namespace Jaldanex.Guide.Studio.Model.Elements
         protected override void MoveItem(int oldIndex, int newIndex)
         {
             base.MoveItem(oldIndex, newIndex);
+            ModelChangeLog.Record(() => Move(newIndex, oldIndex));
             _owner.OnPropertyChanged(Name);
         }
 
@@ -138,12 +144,14 @@ namespace Jaldanex.Guide.Studio.Model.Elements
         /// </summary>
         protected override void ClearItems()
         {
-            foreach (var item in this)
+            var items = this.ToList();
+            foreach (var item in items)
             {
                 ((ModelElement)(object)item).SetParent(null);
             }
 
             base.ClearItems();
+            ModelChangeLog.Record(() => items.ForEach(Add));
             _owner.OnPropertyChanged(Name);
         }
     }

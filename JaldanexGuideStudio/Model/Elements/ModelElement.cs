@@ -28,7 +28,14 @@ namespace Jaldanex.Guide.Studio.Model.Elements
         public string Name
         {
             get { return _name; }
-            set { Set(ref _name, value); }
+            set
+            {
+                var old = _name;
+                if (Set(ref _name, value))
+                {
+                    ModelChangeLog.Record(() => Name = old);
+                }
+            }
         }
 
         /// <summary>
@@ -37,7 +44,14 @@ namespace Jaldanex.Guide.Studio.Model.Elements
         public string TypeName
         {
             get { return _typeName ?? DefaultTypeName; }
-            set { Set(ref _typeName, value); }
+            set
+            {
+                var old = _typeName;
+                if (Set(ref _typeName, value))
+                {
+                    ModelChangeLog.Record(() => TypeName = old);
+                }
+            }
         }
 
         /// <summary>
@@ -100,11 +114,13 @@ namespace Jaldanex.Guide.Studio.Model.Elements
         /// </summary>
         public void SetValue(string name, object value)
         {
-            if (Equals(GetValue(name), value))
+            var old = GetValue(name);
+            if (Equals(old, value))
             {
                 return;
             }
 
+            ModelChangeLog.Record(() => SetValue(name, old));
             if (value == null)
             {
                 _values.Remove(name);
@@ -195,6 +211,48 @@ namespace Jaldanex.Guide.Studio.Model.Elements
         public override string ToString()
         {
             return Name ?? TypeName;
+        }
+    }
+
+    /// <summary>
+    /// Records how to undo the changes of the write session open on this thread, so that a session
+    /// disposed without commit leaves the model as it was.
+    /// </summary>
+    internal static class ModelChangeLog
+    {
+        [ThreadStatic]
+        private static List<Action> _undo;
+
+        /// <summary>
+        /// Starts recording.
+        /// </summary>
+        public static void Start()
+        {
+            _undo = new List<Action>();
+        }
+
+        /// <summary>
+        /// Records the undo of a change (nothing outside a session).
+        /// </summary>
+        public static void Record(Action undo)
+        {
+            _undo?.Add(undo);
+        }
+
+        /// <summary>
+        /// Stops recording; with <paramref name="rollBack"/> the recorded changes are undone, newest first.
+        /// </summary>
+        public static void Stop(bool rollBack)
+        {
+            var undo = _undo;
+            _undo = null;
+            if (rollBack && undo != null)
+            {
+                for (var i = undo.Count - 1; i >= 0; i--)
+                {
+                    undo[i]();
+                }
+            }
         }
     }
 }
