@@ -107,9 +107,10 @@ namespace Jaldanex.Guide.Studio.Workbench.ViewModels
             }
 
             // A new part starts with what is selected now.
-            if (Selection.Any())
+            var consumer = part.GetService<ISelectionConsumer>();
+            if (consumer != null && Selection.Any())
             {
-                part.GetService<ISelectionConsumer>()?.UpdateSelection(_selectionSource, Selection);
+                HandOut(() => consumer.UpdateSelection(_selectionSource, Selection));
             }
 
             ActivePart = part;
@@ -171,7 +172,8 @@ namespace Jaldanex.Guide.Studio.Workbench.ViewModels
 
         /// <summary>
         /// Hands the selection to every part but the publishing one. A selection that a part publishes while it
-        /// follows another is not handed on, so parts that answer a selection with their own cannot loop.
+        /// follows another (or the current one when it opens) is not handed on, so parts that answer a selection
+        /// with their own cannot loop.
         /// </summary>
         private void Publish(SelectionSource source, ModelSelection selection, DockablePartViewModelBase publisher)
         {
@@ -180,22 +182,34 @@ namespace Jaldanex.Guide.Studio.Workbench.ViewModels
                 return;
             }
 
-            _isPublishing = true;
-            try
+            Selection = selection ?? ModelSelection.Empty;
+            _selectionSource = source;
+            HandOut(() =>
             {
-                Selection = selection ?? ModelSelection.Empty;
-                _selectionSource = source;
                 foreach (var part in Parts.Where(p => p != publisher).ToList())
                 {
                     part.GetService<ISelectionConsumer>()?.UpdateSelection(source, Selection);
                 }
+            });
+
+            ((DelegateCommand)ReferenceSearchCommand).RaiseCanExecuteChanged();
+        }
+
+        /// <summary>
+        /// Runs <paramref name="handOut"/>, during which parts follow a selection and publish nothing further.
+        /// </summary>
+        private void HandOut(Action handOut)
+        {
+            var wasPublishing = _isPublishing;
+            _isPublishing = true;
+            try
+            {
+                handOut();
             }
             finally
             {
-                _isPublishing = false;
+                _isPublishing = wasPublishing;
             }
-
-            ((DelegateCommand)ReferenceSearchCommand).RaiseCanExecuteChanged();
         }
 
         private void ReferenceSearchSelection()
