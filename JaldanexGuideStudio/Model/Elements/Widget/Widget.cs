@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Jaldanex.Guide.Studio.Model.Elements.Script;
 using Jaldanex.Guide.Studio.Model.Elements.Value;
 using Jaldanex.Guide.Studio.TypeSystem;
 
