@@ -65,7 +65,7 @@ namespace Jaldanex.Guide.Studio.Animation.ViewModel
             if (lastPoint.X < duration)
             {
                 points.Add(
-                    points.Count < times.Count
+                    points.Count < times.Count && points.Count < values.Count
                     ? CalculateInterpolatedPoint(lastPoint, times, points, values, duration)
                     : new Point(duration, lastPoint.Y));
             }

@@ -24,7 +24,7 @@ namespace Jaldanex.Guide.Studio.Animation.ViewModel
     /// <summary>
     /// Base class for VTA list view models. Displays animations in a grid.
     /// </summary>
-    internal abstract class VtaListViewModel<TViewModel> : ViewModel, IVtaListViewModel
+    internal abstract class VtaListViewModel<TViewModel> : Ui.Mvvm.ViewModel, IVtaListViewModel
         where TViewModel : class, IViewTransitionAnimationViewModel
     {
         #region - Fields -

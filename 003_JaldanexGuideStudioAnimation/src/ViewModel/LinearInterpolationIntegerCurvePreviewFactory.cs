@@ -1,0 +1,24 @@
+using System.ComponentModel.Composition;
+using Jaldanex.Guide.Utilities;
+
+namespace Jaldanex.Guide.Studio.Animation.ViewModel
+{
+    /// <summary>
+    /// Exported through MEF so the linear interpolation preview for 32-bit integer values is found among the curve
+    /// preview factories.
+    /// </summary>
+    [Export(typeof(ICurvePreviewFactory))]
+    internal class LinearInterpolationIntegerCurvePreviewFactory : LinearInterpolationNumericalCurvePreviewFactory<int>
+    {
+        [ImportingConstructor]
+        public LinearInterpolationIntegerCurvePreviewFactory(IDispatcher dispatcher)
+            : base(dispatcher)
+        {
+        }
+
+        protected override string CurveType
+        {
+            get { return "GtfLinearInterpolationCurveS32"; }
+        }
+    }
+}
