@@ -54,7 +54,8 @@ namespace Jaldanex.Guide.Studio.Model.Elements
 
         /// <summary>
         /// The display name: the element's name; "owner.property" for a property, "owner.role" for a script;
-        /// for a reference the name of its referencing side; an unnamed element shows its type.
+        /// for a reference the name of its referencing side; for a VTA configuration its source's name;
+        /// an unnamed element shows its type.
         /// </summary>
         public static string ToElementName(this IModelPart part, IProjectContext projectContext)
         {
@@ -68,6 +69,8 @@ namespace Jaldanex.Guide.Studio.Model.Elements
                     return location.Parent.ToElementName(projectContext);
                 case IScriptFunction script:
                     return script.Parent.ToElementName(projectContext) + "." + ((ModelElement)script).Name;
+                case IViewTransitionAnimationConfiguration configuration:
+                    return configuration.ConvertSourceToWidgetOrTemplate()?.Element.ToElementName(projectContext) ?? string.Empty;
                 case IWidgetPropertyHandle property:
                     return property.Parent == null ? property.Name : property.Parent.ToElementName(projectContext) + "." + property.Name;
                 case ModelElement element:
@@ -95,7 +98,7 @@ namespace Jaldanex.Guide.Studio.Model.Elements
         /// </summary>
         public static string ToFullName(this IModelPart part, IProjectContext projectContext)
         {
-            return string.Join("/", part.GetPath().Where(p => !(p is IModule)).Select(p => p is ModelElement e ? e.Name ?? e.TypeName : p.ToElementName(projectContext)));
+            return string.Join("/", part.GetPath().Where(p => !(p is IModule)).Select(p => (p as ModelElement)?.Name ?? p.ToElementName(projectContext)));
         }
 
         /// <summary>
