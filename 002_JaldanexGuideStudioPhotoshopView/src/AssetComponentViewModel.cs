@@ -42,12 +42,24 @@ namespace Jaldanex.Guide.Studio.Photoshop.ViewModels
             Refresh();
         }
 
+        /// <summary>
+        /// The open project, whose assets are listed.
+        /// </summary>
         public IProjectContext ProjectContext { get; }
 
+        /// <summary>
+        /// Builds the assets' context menus.
+        /// </summary>
         public IMenuFactory MenuFactory { get; }
 
+        /// <summary>
+        /// The listed assets, ordered by path.
+        /// </summary>
         public ObservableCollection<AssetViewModel> Assets { get; } = new ObservableCollection<AssetViewModel>();
 
+        /// <summary>
+        /// Lists the assets again.
+        /// </summary>
         public ICommand RefreshCommand { get; }
 
         /// <summary>
@@ -109,16 +121,34 @@ namespace Jaldanex.Guide.Studio.Photoshop.ViewModels
             Component = component;
         }
 
+        /// <summary>
+        /// The asset.
+        /// </summary>
         public IAsset Asset { get; }
 
+        /// <summary>
+        /// The list that holds the asset.
+        /// </summary>
         public AssetComponentViewModel Component { get; }
 
+        /// <summary>
+        /// The file name.
+        /// </summary>
         public string Name => Path.GetFileName(Asset.Path);
 
+        /// <summary>
+        /// The display name of the asset's type.
+        /// </summary>
         public string TypeName => Asset.Description.Name;
 
+        /// <summary>
+        /// The tooltip of the asset's type.
+        /// </summary>
         public string Tooltip => Asset.Description.Tooltip;
 
+        /// <summary>
+        /// The icon resource key of the asset's type.
+        /// </summary>
         public string Icon => Asset.Description.Icon;
 
         /// <summary>
