@@ -265,7 +265,7 @@ namespace Jaldanex.Guide.Studio.Events.ViewModels
                     viewModel.RestoreName();
                     SetFormattedText(viewModel, eventComponentViewModel);
                 },
-                onNameUpdated: () => ActivateRename(renameMode, viewModel));
+                onNameUpdated: () => ActivateRename(RenameMode.None, viewModel));
             
             eventComponentViewModel.RequestFocus();
             // The filter is reset to the new name so the renamed event stays visible under live

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Input;
@@ -114,8 +115,17 @@ namespace Jaldanex.Guide.Studio.Events.ViewModels
             get => _virtualEventList;
             set
             {
-                _virtualEventList?.Dispose();
+                if (_virtualEventList != null)
+                {
+                    _virtualEventList.CollectionChanged -= OnVirtualEventListChanged;
+                    _virtualEventList.Dispose();
+                }
+
                 SetProperty(ref _virtualEventList, value);
+                if (value != null)
+                {
+                    value.CollectionChanged += OnVirtualEventListChanged;
+                }
             }
         }
 
@@ -270,6 +280,17 @@ namespace Jaldanex.Guide.Studio.Events.ViewModels
             // Live filtering follows only the event names, so a new query needs a refresh.
             FilteredEvents.Refresh();
             _controller.HighlightFilteredEvents(this);
+        }
+
+        private void OnVirtualEventListChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            // When the selected event goes, the next entry the filter shows is selected, else the one before.
+            if (SelectedItem != null && e.OldItems != null && e.OldItems.Contains(SelectedItem))
+            {
+                SelectedItem = VirtualEventList.Skip(e.OldStartingIndex)
+                    .Concat(VirtualEventList.Take(e.OldStartingIndex).Reverse())
+                    .FirstOrDefault(i => i.Event.Filter(FilterQuery));
+            }
         }
 
         private void OnSelectedItemChanged(object sender, PropertyChangedEventArgs e)
