@@ -31,11 +31,6 @@ namespace Jaldanex.Guide.Utilities
         }
 
         /// <summary>
-        /// True when a value is present.
-        /// </summary>
-        public bool HasValue => _hasValue;
-
-        /// <summary>
         /// This optional if its value passes <paramref name="predicate"/>, else an empty one.
         /// </summary>
         public Optional<T> Where(Func<T, bool> predicate)

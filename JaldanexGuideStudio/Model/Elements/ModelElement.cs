@@ -134,24 +134,6 @@ namespace Jaldanex.Guide.Studio.Model.Elements
         }
 
         /// <summary>
-        /// Adds a child to the first child collection that takes its kind, at <paramref name="index"/> or at the end.
-        /// </summary>
-        public void AddChild(ModelElement child, int index = -1)
-        {
-            var collection = _collections.FirstOrDefault(c => c.Accepts(child))
-                ?? throw new InvalidOperationException($"A {GetType().Name} cannot hold a {child.GetType().Name}.");
-            collection.InsertElement(index < 0 ? collection.Count : Math.Min(index, collection.Count), child);
-        }
-
-        /// <summary>
-        /// True when this element has a child collection that takes <paramref name="child"/>.
-        /// </summary>
-        public bool CanHold(ModelElement child)
-        {
-            return _collections.Any(c => c.Accepts(child));
-        }
-
-        /// <summary>
         /// The child collection that holds <paramref name="child"/>, or null.
         /// </summary>
         public IModelCollection GetCollectionOf(ModelElement child)

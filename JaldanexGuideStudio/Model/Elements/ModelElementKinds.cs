@@ -48,10 +48,7 @@ namespace Jaldanex.Guide.Studio.Model.Elements
             }
         }
 
-        /// <summary>
-        /// Registers an element class under its kind name.
-        /// </summary>
-        public static void Register(Type type)
+        private static void Register(Type type)
         {
             lock (TypesByKind)
             {

@@ -45,23 +45,13 @@ namespace Jaldanex.Guide.Studio.Model.Elements.Widget
     public class WidgetHelper
     {
         /// <summary>
-        /// The name of the x position property.
-        /// </summary>
-        public const string PositionX = "x";
-
-        /// <summary>
-        /// The name of the y position property.
-        /// </summary>
-        public const string PositionY = "y";
-
-        /// <summary>
         /// Sets the widget's position property values; works on detached widgets too.
         /// </summary>
         public void SetPosition(IWidget widget, int x, int y)
         {
             var element = (Widget)widget;
-            element.SetPropertyValue(PositionX, new Value.ModelValue(BuiltInTypes.Int32, x));
-            element.SetPropertyValue(PositionY, new Value.ModelValue(BuiltInTypes.Int32, y));
+            element.SetPropertyValue("x", new Value.ModelValue(BuiltInTypes.Int32, x));
+            element.SetPropertyValue("y", new Value.ModelValue(BuiltInTypes.Int32, y));
         }
     }
 }
