@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Text;
 using Jaldanex.Guide.Studio.Model.Asset;
@@ -61,6 +62,19 @@ namespace Jaldanex.Guide.Tests.Photoshop
 
         private static string Image(IWidget widget) => ((Widget) widget).FindProperty(WidgetTreeBuilder.ImageProperty).Value.Get<string>();
 
+        /// <summary>
+        /// The filter byte and RGBA pixels of the first row, from the IDAT chunk that follows IHDR.
+        /// </summary>
+        private byte[] FirstPngRow(string file, int width)
+        {
+            var png = File.ReadAllBytes(Path.Combine(_screens, "ui", file));
+            Assert.Equal("IDAT", Encoding.ASCII.GetString(png, 37, 4));
+            using var zlib = new ZLibStream(new MemoryStream(png, 41, png.Length - 41), CompressionMode.Decompress);
+            var row = new byte[1 + width * 4];
+            zlib.ReadExactly(row);
+            return row;
+        }
+
         [Fact]
         public void ImportBuildsTheWidgetTreeWritesTheImagesAndShowsTheSuccessDialog()
         {
@@ -77,11 +91,8 @@ namespace Jaldanex.Guide.Tests.Photoshop
             Assert.Equal(Path.Combine("Screens", "ui", "Red.png"), Image(red));
             Assert.Null(root.Parent);
 
-            foreach (var file in new[] { "Blue.png", "Red.png" })
-            {
-                var png = File.ReadAllBytes(Path.Combine(_screens, "ui", file));
-                Assert.Equal(new byte[] { 0x89, (byte) 'P', (byte) 'N', (byte) 'G' }, png.Take(4));
-            }
+            Assert.Equal(new byte[] { 0, 10, 20, 255, 128, 10, 20, 255, 128, 10, 20, 255, 128 }, FirstPngRow("Blue.png", 3));
+            Assert.Equal(new byte[] { 0, 255, 0, 0, 255, 255, 0, 0, 255 }, FirstPngRow("Red.png", 2));
             var moved = string.Format(Resources.Import_Moved_Resources, "*", Path.Combine(_screens, "ui")).Split('*');
             Assert.Contains(Log.Split(Environment.NewLine), line => line.StartsWith(moved[0]) && line.EndsWith(moved[1]));
             Assert.Contains(Resources.Import_Success, Log);
