@@ -85,7 +85,7 @@ namespace Jaldanex.Guide.Studio.Search.Controller
                 Overlay.Filters.Add(filter);
             }
 
-            _refreshCommand = new DelegateCommand(() => Overlay.LastSearchAction?.Invoke(), CanRefresh);
+            _refreshCommand = new DelegateCommand(() => Overlay.LastSearchAction?.Invoke().FireAndForget(), CanRefresh);
             Overlay.RefreshOverlayCommand = _refreshCommand;
             Overlay.SelectResultCommand = new DelegateCommand<object>(SelectResult);
             Overlay.SelectReferenceCommand = new DelegateCommand<object>(SelectReference);
@@ -235,7 +235,7 @@ namespace Jaldanex.Guide.Studio.Search.Controller
         private void CollectReferences(SearchResultItemViewModel result)
         {
             var ctx = _projectContext;
-            var parts = ctx.DatabaseView.FindReferences(result.Part).Concat<IModelPart>(Factories.GetVirtualReferences(result.Part, ctx));
+            var parts = _searchService.FindReferences(ctx, result.Part).Concat<IModelPart>(Factories.GetVirtualReferences(result.Part, ctx));
             var references = parts.Where(part => Factories.CanHandleReferenceResult(part, ctx))
                     .Select(part => new SearchResultItemViewModel
                     {

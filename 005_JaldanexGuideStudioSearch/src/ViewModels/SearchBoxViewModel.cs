@@ -2,6 +2,7 @@ using System.Windows.Input;
 using Jaldanex.Guide.Studio.Search.Controller;
 using Jaldanex.Guide.Studio.Utilities;
 using Jaldanex.Guide.Ui.Mvvm;
+using Jaldanex.Guide.Utilities;
 using Prism.Commands;
 
 namespace Jaldanex.Guide.Studio.Search.ViewModels
@@ -19,7 +20,7 @@ namespace Jaldanex.Guide.Studio.Search.ViewModels
         /// </summary>
         public SearchBoxViewModel(SearchController controller)
         {
-            SearchCommand = new DelegateCommand(() => controller.Search(Text), () => true);
+            SearchCommand = new DelegateCommand(() => controller.Search(Text).FireAndForget());
             SelectNextCommand = NavigationCommand(controller, SearchNavigationEventArgs.NavigationType.SelectNextSearchResult);
             SelectPreviousCommand = NavigationCommand(controller, SearchNavigationEventArgs.NavigationType.SelectPreviousSearchResult);
             JumpCommand = NavigationCommand(controller, SearchNavigationEventArgs.NavigationType.JumpToSearchResult);
