@@ -29,9 +29,9 @@ namespace Jaldanex.Guide.Studio.Search.ViewModels
         public SearchCategory Category { get; }
 
         /// <summary>
-        /// Gets or sets the order of the results added from now on.
+        /// Gets the order of the results.
         /// </summary>
-        public IComparer Comparer { get; set; }
+        public IComparer Comparer { get; }
 
         /// <summary>
         /// Gets the results in sort order.
