@@ -94,5 +94,17 @@ namespace Jaldanex.Guide.Studio.AnimationEditor
 
         /// <summary>"Broken links".</summary>
         public static string AnimationEditor_BrokenLinks_Category => Texts.GetString(nameof(AnimationEditor_BrokenLinks_Category));
+
+        /// <summary>"Templates".</summary>
+        public static string ChangeAnimationList_Templates => Texts.GetString(nameof(ChangeAnimationList_Templates));
+
+        /// <summary>"Add".</summary>
+        public static string ChangeAnimationList_PickTarget => Texts.GetString(nameof(ChangeAnimationList_PickTarget));
+
+        /// <summary>"Adds a change animation to the chosen target".</summary>
+        public static string ChangeAnimationList_PickTargetTooltip => Texts.GetString(nameof(ChangeAnimationList_PickTargetTooltip));
+
+        /// <summary>"Cancel".</summary>
+        public static string ChangeAnimationList_Cancel => Texts.GetString(nameof(ChangeAnimationList_Cancel));
     }
 }

@@ -152,7 +152,8 @@ namespace Jaldanex.Guide.Tests.Animation
         {
             var properties = OpenPanelOn(_button);
             List(properties, 0).AddCommand.Execute(null);
-            List(properties, 2).AddCommand.Execute(null);
+            _project.Context.Execute(s => new VtaService().CreateAnimation<IChangeAnimation>(s, _project.Context,
+                WidgetOrTemplate.FromWidget(_dialog), WidgetOrTemplate.FromWidget(_button))).Wait();
             List(properties, 0).AddCommand.Execute(null);
             var last = (ViewTransitionAnimationViewModel<IEntryAnimation>)List(properties, 0).Animations.Last();
             Assert.Equal(1, last.Order);
@@ -165,7 +166,7 @@ namespace Jaldanex.Guide.Tests.Animation
             Assert.Equal(0, last.Order);
             Assert.Same(last.Animation, Configuration.Animations[0]);
             Assert.Equal(new[] { last.Animation }, List(properties, 0).Animations.Take(1).Select(i => i.ViewTransitionAnimation));
-            Assert.IsType<ChangeAnimation>(Configuration.Animations[2]);
+            Assert.Same(_button, Assert.IsType<ChangeAnimation>(Configuration.Animations[2]).Target.Element);
         }
 
         [Fact]
@@ -192,15 +193,15 @@ namespace Jaldanex.Guide.Tests.Animation
         public void SelectingAPartOfAnAnimationSelectsItsItemInThePanel()
         {
             var properties = OpenPanelOn(_button);
-            List(properties, 2).AddCommand.Execute(null);
-            List(properties, 2).AddCommand.Execute(null);
+            List(properties, 1).AddCommand.Execute(null);
+            List(properties, 1).AddCommand.Execute(null);
             properties.SelectedItem = null;
-            var change = Configuration.Animations[0];
+            var exit = Configuration.Animations[0];
 
-            _workbench.PublishSelection(DefaultSelectionSources.Navigation, ModelSelection.FromParts(change.Animation));
+            _workbench.PublishSelection(DefaultSelectionSources.Navigation, ModelSelection.FromParts(exit.Animation));
 
             Assert.Same(properties, ((VtaComponentViewModel)_workbench.Parts.First()).VtaProperties);
-            Assert.Same(change, properties.SelectedItem.ViewTransitionAnimation);
+            Assert.Same(exit, properties.SelectedItem.ViewTransitionAnimation);
         }
 
         [Fact]
