@@ -15,7 +15,7 @@ namespace Jaldanex.Guide.Studio.Animation.Controls
     [TemplatePart(Name = PART_HEADER_TREE, Type = typeof(TreeView))]
     [TemplatePart(Name = PART_CONTENT_TREE, Type = typeof(TreeView))]
     [TemplatePart(Name = PART_SCROLL_BAR, Type = typeof(ScrollBar))]
-    public class TreeGrid : System.Windows.Controls.Control
+    public class TreeGrid : Control
     {
         private const string PART_HEADER_TREE = "PART_HeaderTree";
         private const string PART_CONTENT_TREE = "PART_ContentTree";
