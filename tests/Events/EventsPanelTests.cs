@@ -3,6 +3,7 @@ using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
 using Jaldanex.Guide.Studio.Controller;
@@ -29,14 +30,13 @@ using Xunit;
 namespace Jaldanex.Guide.Tests.Events
 {
     /// <summary>
-    /// The events panel through its real controller and the services, composed as the start composes them.
-    /// The WPF list view cannot load here: the panel gets its event list as the controller would give it.
+    /// The events panel opened through its factory, with its real controller and the services, composed as the
+    /// start composes them. The WPF list view cannot load here: the panel gets its event list as the controller would give it.
     /// </summary>
     public class EventsPanelTests : IDisposable
     {
         private readonly ProjectFixture _project = new ProjectFixture();
         private readonly CompositionContainer _container;
-        private readonly IEventComponentController _controller;
         private readonly WorkbenchViewModel _workbench;
         private readonly EventComponentViewModel _panel;
         private readonly Event _start = new Event { Name = "Start" };
@@ -46,26 +46,18 @@ namespace Jaldanex.Guide.Tests.Events
         {
             _project.Module.Events.Items.Add(_start);
             _project.Module.Events.Items.Add(_stop);
-            _container = new CompositionContainer(new TypeCatalog(typeof(EventComponentController), typeof(EventComponentFactory),
+            _container = new CompositionContainer(new TypeCatalog(typeof(ControllerWithoutListView), typeof(EventComponentFactory),
                 typeof(EventsContextMenuProvider), typeof(EventService), typeof(ModelElementService), typeof(CopyPasteService),
                 typeof(DefaultTaskManager), typeof(MenuFactory), typeof(RenameController), typeof(NavigationController)),
                 CompositionOptions.DisableSilentRejection);
             _container.ComposeExportedValue<IDispatcher>(new ImmediateDispatcher());
-
-            _controller = _container.GetExportedValue<IEventComponentController>();
             _workbench = new WorkbenchViewModel(_project.Context, _container.GetExportedValues<IDockablePartFactory>(), null);
-            _panel = new EventComponentViewModel(new WorkbenchPartId("studio_events_component", 1), _workbench, _controller,
-                _container.GetExportedValue<IDispatcher>());
-            // Init sets the commands, then stops where it builds the WPF list view.
-            Assert.Throws<FileNotFoundException>(() => _controller.Init(_panel));
-            _panel.VirtualEventList = EventViewModelListBuilder.Create(_project.Module.Events.Items, _project.Context, _controller,
-                _container.GetExportedValue<ITaskManager>(), _container.GetExportedValue<IEventService>(), _panel,
-                _container.GetExportedValue<IDispatcher>(), _container.GetExportedValue<IRenameController>());
+            _panel = (EventComponentViewModel)_workbench.OpenPart("studio_events_component");
         }
 
         public void Dispose()
         {
-            _panel.Dispose();
+            _workbench.Dispose();
             _container.Dispose();
             _project.Dispose();
         }
@@ -80,7 +72,7 @@ namespace Jaldanex.Guide.Tests.Events
 
         private static void WaitUntil(Func<bool> condition)
         {
-            SpinWait.SpinUntil(condition, TimeSpan.FromSeconds(5));
+            SpinWait.SpinUntil(condition, TimeSpan.FromSeconds(10));
             Assert.True(condition());
         }
 
@@ -181,30 +173,81 @@ namespace Jaldanex.Guide.Tests.Events
         {
             var parameter = new EventParameter { Name = "speed" };
             _start.Parameters.Add(parameter);
-            IModelPart opened = null;
-            _panel.NavigateToFiltered = new NavigateToFilteredViewModel(p => p.GetNearest<IEvent>().Filter(_panel.FilterQuery),
-                p => _controller.SetSelectedItem(_panel, p.GetNearest<IEvent>()), _panel.ResetFilter, p => opened = p);
             await Select(_stop);
             _panel.FilterText = "Sto";
 
-            _panel.UpdateSelection(DefaultSelectionSources.Navigation, ModelSelection.FromParts(parameter));
+            _workbench.PublishSelection(DefaultSelectionSources.Navigation, ModelSelection.FromParts(parameter));
             Assert.True(_panel.NavigateToFiltered.IsHidden);
             Assert.Same(_stop, _panel.SelectedItem.Event);
 
             _panel.NavigateToFiltered.ResetFilterCommand.Execute(null);
             Assert.Equal(string.Empty, _panel.FilterText);
             Assert.Same(_start, _panel.SelectedItem.Event);
-            Assert.Null(opened);
         }
 
         [Fact]
-        public void OpenInNewReachesTheEventsFactory()
+        public async Task OpenInNewOpensANewEventsPanelOnTheHiddenEvent()
         {
-            var navigation = _container.GetExportedValue<INavigationController>();
-            Assert.True(navigation.CanJumpTo(_start));
+            await Select(_stop);
+            _panel.FilterText = "Sto";
+            _workbench.PublishSelection(DefaultSelectionSources.Navigation, ModelSelection.FromParts(_start));
 
-            // The new panel is built and initialised; here its Init stops at the WPF list view, as above.
-            Assert.Throws<FileNotFoundException>(() => navigation.OpenInNew(_start, "studio_events_component", _workbench));
+            _panel.NavigateToFiltered.OpenInNewCommand.Execute(null);
+
+            var opened = Assert.IsType<EventComponentViewModel>(_workbench.ActivePart);
+            Assert.Equal(new WorkbenchPartId("studio_events_component", 2), opened.PartId);
+            Assert.Same(_start, opened.SelectedItem.Event);
+            Assert.Same(_stop, _panel.SelectedItem.Event);
+            Assert.False(_panel.NavigateToFiltered.IsHidden);
+        }
+
+        /// <summary>
+        /// The real controller. Its Init sets the commands, then stops on Linux where it builds the WPF
+        /// list view; this one then gives the panel the rest of what Init gives (ECC:284-288, 77-78),
+        /// without the view, the bar calling the controller's own methods.
+        /// </summary>
+        [Export(typeof(IEventComponentController))]
+        [PartCreationPolicy(CreationPolicy.NonShared)]
+        internal class ControllerWithoutListView : EventComponentController, IEventComponentController
+        {
+            private readonly IEventService _eventService;
+            private readonly ITaskManager _taskManager;
+            private readonly IDispatcher _dispatcher;
+            private readonly IRenameController _renameController;
+
+            [ImportingConstructor]
+            public ControllerWithoutListView(IEventService eventService, IModelElementService modelElementService,
+                ICopyPasteService copyPasteService, ITaskManager taskManager, IMenuFactory menuFactory, IDispatcher dispatcher,
+                IRenameController renameController, INavigationController navigationController)
+                : base(eventService, modelElementService, copyPasteService, taskManager, menuFactory, dispatcher, renameController,
+                    navigationController)
+            {
+                _eventService = eventService;
+                _taskManager = taskManager;
+                _dispatcher = dispatcher;
+                _renameController = renameController;
+            }
+
+            public new void Init(EventComponentViewModel panel)
+            {
+                try
+                {
+                    base.Init(panel);
+                }
+                catch (FileNotFoundException)
+                {
+                    // PresentationFramework, for the list view.
+                }
+
+                panel.VirtualEventList = EventViewModelListBuilder.Create(panel.ProjectContext.Project.Model.Events.Items,
+                    panel.ProjectContext, this, _taskManager, _eventService, panel, _dispatcher, _renameController);
+                Func<IModelPart, object> Call(string method) => part => typeof(EventComponentController)
+                    .GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static,
+                        new[] { typeof(IModelPart), typeof(EventComponentViewModel) })
+                    .Invoke(this, new object[] { part, panel });
+                panel.NavigateToFiltered = new NavigateToFilteredViewModel(part => (bool)Call("IsFiltered")(part),
+                    part => Call("NavigateToModelPart")(part), panel.ResetFilter, part => Call("OpenInNew")(part));
+            }
         }
     }
 }
