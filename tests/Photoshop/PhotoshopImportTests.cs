@@ -101,7 +101,7 @@ namespace Jaldanex.Guide.Tests.Photoshop
         }
 
         [Fact]
-        public void GenerateImagesReplacesTheEarlierImageFolderAndBuildsNoWidget()
+        public void GenerateImagesReplacesTheEarlierImageFolder()
         {
             Directory.CreateDirectory(Path.Combine(_screens, "ui"));
             File.WriteAllText(Path.Combine(_screens, "ui", "Old.png"), "old");

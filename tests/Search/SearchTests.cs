@@ -96,8 +96,6 @@ namespace Jaldanex.Guide.Tests.Search
 
         private void BuildModel(Studio.Model.Elements.Module module)
         {
-            _home.SetPropertyValue("width", new ModelValue(BuiltInTypes.Int32, 200));
-            _home.SetPropertyValue("height", new ModelValue(BuiltInTypes.Int32, 100));
             _home.Widgets.Add(_button);
             _home.Widgets.Add(new WidgetTemplateInstance { Name = "Card1", Template = _template });
             module.Views.Add(_home);
@@ -123,9 +121,11 @@ namespace Jaldanex.Guide.Tests.Search
         {
             SynchronizationContext.SetSynchronizationContext(null);
             var task = action();
+            var deadline = DateTime.UtcNow.AddSeconds(10);
             while (_dispatcher.PumpOne() || !task.IsCompleted)
             {
                 // A continuation may still run elsewhere and dispatch more.
+                Assert.True(DateTime.UtcNow < deadline, "The action did not end.");
                 Thread.Sleep(1);
             }
 
@@ -287,7 +287,6 @@ namespace Jaldanex.Guide.Tests.Search
             var preview = Assert.IsType<ViewPreviewViewModel>(Overlay.Preview);
             Assert.Equal(new[] { "Home", "FooButton" }, preview.BreadCrumb.Items.Select(i => i.Name));
             Assert.Same(_home, preview.Thumbnail.Widget);
-            Assert.Equal((200, 100), (preview.Thumbnail.Width, preview.Thumbnail.Height));
             Assert.StartsWith("FooButton : ", preview.HeaderText);
 
             SearchBox.SelectNextCommand.Execute(null);

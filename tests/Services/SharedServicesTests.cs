@@ -55,7 +55,7 @@ namespace Jaldanex.Guide.Tests.Services
             }
         }
 
-        [Fact]
+        [Fact(Timeout = 10000)]
         public async Task DeleteRemovesTheElementAndTheFollowedCollectionNotifies()
         {
             var changes = new List<NotifyCollectionChangedEventArgs>();
@@ -68,9 +68,11 @@ namespace Jaldanex.Guide.Tests.Services
             Assert.Null(_start.Parent);
             Assert.Equal(NotifyCollectionChangedAction.Remove, changes.Single().Action);
             Assert.Equal(0, changes.Single().OldStartingIndex);
+            Assert.Same(_start, changes.Single().OldItems[0]);
+            Assert.DoesNotContain("Start", File.ReadAllText(Path.Combine(_folder, "project.json")));
         }
 
-        [Fact]
+        [Fact(Timeout = 10000)]
         public async Task PasteAddsACopyBesideTheTargetUnderAFreeName()
         {
             var service = _container.GetExportedValue<ICopyPasteService>();
@@ -121,7 +123,7 @@ namespace Jaldanex.Guide.Tests.Services
             Assert.Contains("Halt", File.ReadAllText(Path.Combine(_folder, "project.json")));
         }
 
-        [Fact]
+        [Fact(Timeout = 10000)]
         public async Task QueuedActionsRunInOrderAndReportedFailuresDoNotEndTheTask()
         {
             var order = new List<string>();

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Specialized;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
@@ -62,24 +61,6 @@ namespace Jaldanex.Guide.Tests.CoreModel
         }
 
         [Fact]
-        public async Task DeleteFromFollowedCollectionNotifiesWithIndex()
-        {
-            using var project = new ProjectFixture(ProjectJson);
-            var items = project.Module.Events.Items;
-            var deleted = items[0];
-            NotifyCollectionChangedEventArgs change = null;
-            items.CollectionChanged += (s, e) => change = e;
-
-            await project.Context.Execute(s => ((ModelElement)deleted).Remove());
-
-            Assert.Equal(NotifyCollectionChangedAction.Remove, change.Action);
-            Assert.Equal(0, change.OldStartingIndex);
-            Assert.Same(deleted, change.OldItems[0]);
-            Assert.Null(deleted.Parent);
-            Assert.Single(project.Reopen().Project.Model.Events.Items);
-        }
-
-        [Fact]
         public async Task ReferencesAreFoundAndDanglingOnesDroppedOnSave()
         {
             using var project = new ProjectFixture(ProjectJson);
@@ -92,7 +73,7 @@ namespace Jaldanex.Guide.Tests.CoreModel
             Assert.Null(project.Reopen().Project.Model.Events.Items[0].EventGroup);
         }
 
-        [Fact]
+        [Fact(Timeout = 10000)]
         public async Task ModelActionFormsReturnTheCreatedElement()
         {
             using var project = new ProjectFixture();

@@ -49,13 +49,8 @@ namespace Jaldanex.Guide.Tests.Ui
             Assert.Empty(windowManager.Windows);
 
             windowManager.Respond = null;
-            Assert.Equal(DialogResult.Cancel, DialogUtils.ShowYesNoDialog("Title", "Content", windowManager));
-        }
-
-        [Fact]
-        public void Message_WithoutInstruction_IsTheDescription()
-        {
-            Assert.Equal("Description", new MessageDialogContentViewModel { Description = "Description" }.Message);
+            Assert.Equal(DialogResult.Cancel, DialogUtils.ShowYesNoDialog("Title", "Content", null, MessageType.Warning, windowManager));
+            Assert.Equal("Content", ((MessageDialogContentViewModel) ((DialogContentViewModel) windowManager.Dialogs[1].Dialog.Content).Content).Message);
         }
 
         [Theory]

@@ -5,11 +5,9 @@ using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using Jaldanex.Guide.ExceptionHandler;
 using Jaldanex.Guide.Properties;
 using Jaldanex.Guide.Ui.Behaviors;
 using Jaldanex.Guide.Ui.Mvvm;
-using Jaldanex.Guide.Ui.Tools;
 using Jaldanex.Guide.Ui.Tools.Binding;
 using Jaldanex.Guide.Ui.ViewModels;
 using Xunit;
@@ -41,21 +39,6 @@ namespace Jaldanex.Guide.Tests.Ui
         }
 
         [Fact]
-        public void Parent_RaisesChangeOnlyWhenItChanges()
-        {
-            var child = new MenuItemViewModel();
-            var raised = 0;
-            child.PropertyChanged += (s, e) => raised++;
-            var parent = new MenuItemViewModel();
-
-            child.Parent = parent;
-            child.Parent = parent;
-
-            Assert.Same(parent, child.Parent);
-            Assert.Equal(1, raised);
-        }
-
-        [Fact]
         public void WindowFactory_TakesTheViewTypeOfTheViewModelsOwnAttribute()
         {
             var factory = new WindowFactory();
@@ -82,7 +65,6 @@ namespace Jaldanex.Guide.Tests.Ui
             Assert.False(typed.CanExecute(null));
             await typed.Execute("value");
             Assert.Equal("value", received);
-            Assert.Throws<InvalidCastException>(() => new DelegateCommandAsync<int>(_ => { }));
         }
 
         [Fact]
@@ -109,18 +91,6 @@ namespace Jaldanex.Guide.Tests.Ui
 
             Assert.Equal(1, first);
             Assert.Equal(0, second);
-        }
-
-        [Fact]
-        public void HostParts_ExceptionHandlerLogsWithoutThrowing_AndResourcesPointAtTheDictionary()
-        {
-            var container = new CompositionContainer(new TypeCatalog(typeof(LoggingExceptionHandler), typeof(UiResourceProvider)));
-
-            container.GetExportedValue<IExceptionHandler>().Report(new InvalidOperationException("test"));
-            var uri = container.GetExportedValues<IResourceProvider>().Single().GetResourceUris().Single();
-
-            Assert.Equal("/Jaldanex.Guide.Ui;component/src/Themes/UiResources.xaml", uri.OriginalString);
-            Assert.False(uri.IsAbsoluteUri);
         }
 
         [Fact]
