@@ -3,6 +3,7 @@ using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 using Jaldanex.Guide.Studio.Animation.Controller;
 using Jaldanex.Guide.Studio.Animation.Model;
 using Jaldanex.Guide.Studio.Animation.ViewModel;
@@ -148,12 +149,12 @@ namespace Jaldanex.Guide.Tests.Animation
         }
 
         [Fact]
-        public void SettingAnItemsOrderMovesItAmongItsKindInTheModel()
+        public async Task SettingAnItemsOrderMovesItAmongItsKindInTheModel()
         {
             var properties = OpenPanelOn(_button);
             List(properties, 0).AddCommand.Execute(null);
-            _project.Context.Execute(s => new VtaService().CreateAnimation<IChangeAnimation>(s, _project.Context,
-                WidgetOrTemplate.FromWidget(_dialog), WidgetOrTemplate.FromWidget(_button))).Wait();
+            await _project.Context.Execute(s => new VtaService().CreateAnimation<IChangeAnimation>(s, _project.Context,
+                WidgetOrTemplate.FromWidget(_dialog), WidgetOrTemplate.FromWidget(_button)));
             List(properties, 0).AddCommand.Execute(null);
             var last = (ViewTransitionAnimationViewModel<IEntryAnimation>)List(properties, 0).Animations.Last();
             Assert.Equal(1, last.Order);
@@ -205,7 +206,7 @@ namespace Jaldanex.Guide.Tests.Animation
         }
 
         [Fact]
-        public void EditorShowsOneRowPerTargetAndOneForGoneTargetsAndWritesDragsBack()
+        public async Task EditorShowsOneRowPerTargetAndOneForGoneTargetsAndWritesDragsBack()
         {
             _button.SetPropertyValue("x", new ModelValue(BuiltInTypes.Int32, 0));
             var gone = new Widget(BuiltInTypes.Button, "Gone");
@@ -239,7 +240,7 @@ namespace Jaldanex.Guide.Tests.Animation
 
             row.Delay = 120.4;
             row.Duration = 480;
-            row.Commit().Wait();
+            await row.Commit();
             Assert.Equal(120, moveIn.GetIntPropertyValue("delay"));
             Assert.Equal(480, moveIn.GetIntPropertyValue("duration"));
         }
