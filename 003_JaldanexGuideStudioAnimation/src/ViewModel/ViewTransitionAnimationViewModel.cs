@@ -230,11 +230,7 @@ namespace Jaldanex.Guide.Studio.Animation.ViewModel
                 notifying.PropertyChanged -= OnAnimationPropertyChanged;
             }
 
-            foreach (var item in ContextMenu)
-            {
-                item.Dispose();
-            }
-
+            ContextMenu.DisposeEnumerable();
             Parent = null;
         }
     }
