@@ -1,12 +1,12 @@
 using System;
 using System.ComponentModel;
-using System.Linq;
 using System.Threading.Tasks;
 using Jaldanex.Guide.Studio.Model.Actions;
 using Jaldanex.Guide.Studio.Model.Elements;
 using Jaldanex.Guide.Studio.Model.Elements.TargetTypes;
 using Jaldanex.Guide.Studio.Model.Elements.Value;
 using Jaldanex.Guide.Studio.Model.Elements.Widget;
+using Jaldanex.Guide.Studio.Model.StandardTypes.Property;
 using Jaldanex.Guide.Studio.TypeSystem;
 using Jaldanex.Guide.Studio.Workbench.Selection;
 using Jaldanex.Guide.Utilities;
@@ -98,16 +98,10 @@ namespace Jaldanex.Guide.Studio.Animation.ViewModel
             });
         }
 
-        private ModelValue GetValue(string propertyName)
-        {
-            var property = Curve.Properties.FirstOrDefault(p => p.Name == propertyName);
-            return property == null ? null : Curve.GetPropertyValue(property);
-        }
-
         private void ReadTiming()
         {
-            Delay = GetValue(DelayProperty)?.Get<double>() ?? 0;
-            Duration = GetValue(DurationProperty)?.Get<double>() ?? 0;
+            Delay = Curve.GetIntPropertyValue(DelayProperty) ?? 0;
+            Duration = Curve.GetIntPropertyValue(DurationProperty) ?? 0;
         }
 
         private void OnCurvePropertyChanged(object sender, PropertyChangedEventArgs e)
