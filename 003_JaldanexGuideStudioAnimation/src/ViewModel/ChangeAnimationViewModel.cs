@@ -16,8 +16,8 @@ namespace Jaldanex.Guide.Studio.Animation.ViewModel
     internal class ChangeAnimationViewModel : ViewTransitionAnimationViewModel<IChangeAnimation>, IChangeAnimationViewModel
     {
         /// <summary>
-        /// Creates the item; the value editor provider and the element service are handed on by
-        /// the factory and not needed by the item.
+        /// Creates the item; the source, the overlay controller, the value editor provider and the
+        /// element service are handed on by the factory and not needed by the item.
         /// </summary>
         public ChangeAnimationViewModel(IChangeAnimation animation, WidgetOrTemplate source, IProjectContext projectContext,
             Action<IViewTransitionAnimation, int> changeOrderAction,
@@ -26,10 +26,6 @@ namespace Jaldanex.Guide.Studio.Animation.ViewModel
             IModelElementService modelElementService, IDispatcher dispatcher)
             : base(animation, projectContext, changeOrderAction, menuFactory, renameController, dispatcher)
         {
-            Source = source;
         }
-
-        /// <summary>The widget or template the animation changes from.</summary>
-        public WidgetOrTemplate Source { get; }
     }
 }
