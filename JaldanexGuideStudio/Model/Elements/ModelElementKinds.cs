@@ -13,7 +13,6 @@ namespace Jaldanex.Guide.Studio.Model.Elements
     public static class ModelElementKinds
     {
         private static readonly Dictionary<string, Type> TypesByKind = new Dictionary<string, Type>();
-        private static readonly Dictionary<Type, string> KindsByType = new Dictionary<Type, string>();
 
         static ModelElementKinds()
         {
@@ -50,23 +49,7 @@ namespace Jaldanex.Guide.Studio.Model.Elements
 
         private static void Register(Type type)
         {
-            lock (TypesByKind)
-            {
-                var kind = KindOf(type);
-                TypesByKind[kind] = type;
-                KindsByType[type] = kind;
-            }
-        }
-
-        /// <summary>
-        /// The kind name of an element class.
-        /// </summary>
-        public static string GetKind(Type type)
-        {
-            lock (TypesByKind)
-            {
-                return KindsByType.TryGetValue(type, out var kind) ? kind : KindOf(type);
-            }
+            TypesByKind[GetKind(type)] = type;
         }
 
         /// <summary>
@@ -74,19 +57,18 @@ namespace Jaldanex.Guide.Studio.Model.Elements
         /// </summary>
         public static ModelElement Create(string kind)
         {
-            Type type;
-            lock (TypesByKind)
+            if (!TypesByKind.TryGetValue(kind, out var type))
             {
-                if (!TypesByKind.TryGetValue(kind, out type))
-                {
-                    throw new InvalidOperationException($"Unknown model element kind '{kind}'.");
-                }
+                throw new InvalidOperationException($"Unknown model element kind '{kind}'.");
             }
 
             return (ModelElement)Activator.CreateInstance(type);
         }
 
-        private static string KindOf(Type type)
+        /// <summary>
+        /// The kind name of an element class.
+        /// </summary>
+        public static string GetKind(Type type)
         {
             if (!type.IsGenericType)
             {
