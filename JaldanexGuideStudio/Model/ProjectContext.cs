@@ -90,14 +90,9 @@ namespace Jaldanex.Guide.Studio.Model
         /// <inheritdoc />
         public IEnumerable<ReferencePart> FindReferences(IModelPart referenced)
         {
-            return Descendants(_module).SelectMany(e => e.Values.SelectMany(v => ReferencedElements(v.Value))
+            return _module.SelfAndDescendants().SelectMany(e => e.Values.SelectMany(v => ReferencedElements(v.Value))
                 .Where(target => Equals(target, referenced))
                 .Select(target => new ReferencePart(e, target))).ToList();
-        }
-
-        private static IEnumerable<ModelElement> Descendants(ModelElement element)
-        {
-            return element.Children.SelectMany(Descendants).Prepend(element);
         }
 
         private static IEnumerable<ModelElement> ReferencedElements(object value)

@@ -82,6 +82,14 @@ namespace Jaldanex.Guide.Studio.Model.Elements
         public IEnumerable<ModelElement> Children => _collections.SelectMany(c => c.Elements);
 
         /// <summary>
+        /// This element and every element below it, each before its children.
+        /// </summary>
+        public IEnumerable<ModelElement> SelfAndDescendants()
+        {
+            return Children.SelectMany(c => c.SelfAndDescendants()).Prepend(this);
+        }
+
+        /// <summary>
         /// The property values by name.
         /// </summary>
         public IEnumerable<KeyValuePair<string, object>> Values => _values;
