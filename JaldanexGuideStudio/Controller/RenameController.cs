@@ -58,15 +58,10 @@ namespace Jaldanex.Guide.Studio.Controller
         private static void ReplaceSymbol(ModelElement root, string oldName, string newName)
         {
             var symbol = new Regex(@"(?<![\p{L}\p{Nd}_])" + Regex.Escape(oldName) + @"(?![\p{L}\p{Nd}_])");
-            foreach (var script in Descendants(root).OfType<ScriptFunction>().Where(s => s.Script != null))
+            foreach (var script in root.SelfAndDescendants().OfType<ScriptFunction>().Where(s => s.Script != null))
             {
                 script.Script = symbol.Replace(script.Script, newName);
             }
-        }
-
-        private static IEnumerable<ModelElement> Descendants(ModelElement element)
-        {
-            return element.Children.SelectMany(Descendants).Prepend(element);
         }
     }
 }
