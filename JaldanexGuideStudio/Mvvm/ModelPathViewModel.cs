@@ -1,6 +1,5 @@
 using System;
 using System.Collections.ObjectModel;
-using Jaldanex.Guide.Studio.Model.Elements;
 using Jaldanex.Guide.Ui.Mvvm;
 
 namespace Jaldanex.Guide.Studio.Mvvm
@@ -32,16 +31,10 @@ namespace Jaldanex.Guide.Studio.Mvvm
         /// <summary>
         /// Creates the step.
         /// </summary>
-        public ModelPathItem(IModelPart part, string name)
+        public ModelPathItem(string name)
         {
-            Part = part;
             Name = name;
         }
-
-        /// <summary>
-        /// Gets the part of this step.
-        /// </summary>
-        public IModelPart Part { get; }
 
         /// <summary>
         /// Gets the shown name.

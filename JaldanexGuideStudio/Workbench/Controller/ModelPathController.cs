@@ -1,4 +1,5 @@
 using System.ComponentModel.Composition;
+using System.Linq;
 using Jaldanex.Guide.Studio.Model.Elements;
 using Jaldanex.Guide.Studio.Mvvm;
 
@@ -14,9 +15,9 @@ namespace Jaldanex.Guide.Studio.Workbench.Controller
         public void Init(ModelPathViewModel breadcrumb, IProjectContext projectContext, IModelPart part)
         {
             breadcrumb.Items.Clear();
-            for (var step = part; step != null && !(step is IModule); step = step.Parent)
+            foreach (var step in part.GetPath().Where(p => !(p is IModule)))
             {
-                breadcrumb.Items.Insert(0, new ModelPathItem(step, step.ToElementName(projectContext)));
+                breadcrumb.Items.Add(new ModelPathItem(step.ToElementName(projectContext)));
             }
         }
     }
