@@ -133,7 +133,7 @@ namespace Jaldanex.Guide.Studio.Model
             CheckedOutVersionChanged?.Invoke(this, EventArgs.Empty);
         }
 
-        private sealed class WriteSession : IWriteSession, ITransaction
+        private sealed class WriteSession : IWriteSession
         {
             private readonly ProjectContext _owner;
             private readonly bool _outermost;
@@ -146,8 +146,6 @@ namespace Jaldanex.Guide.Studio.Model
             }
 
             public IProjectContext ProjectContext => _owner;
-
-            public IWriteSession Session => this;
 
             public void Commit()
             {

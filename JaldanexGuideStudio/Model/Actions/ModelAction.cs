@@ -59,7 +59,7 @@ namespace Jaldanex.Guide.Studio.Model.Actions
             {
                 using (var session = projectContext.BeginWriteSession())
                 {
-                    var result = action(session, session as ITransaction ?? new Transaction(session));
+                    var result = action(session, new Transaction(session));
                     session.Commit();
                     return result;
                 }
