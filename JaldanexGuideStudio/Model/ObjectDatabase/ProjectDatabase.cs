@@ -187,7 +187,8 @@ namespace Jaldanex.Guide.Studio.ObjectDatabase
             return element;
         }
 
-        // A reference is resolved once the whole tree is read: setResolved then replaces the placeholder.
+        // A reference is resolved once the whole tree is read: setResolved then replaces the placeholder
+        // (in its list, in place).
         private static object ReadValue(JsonNode json, List<Action<Module>> references, Action<object> setResolved)
         {
             switch (json)
@@ -199,13 +200,7 @@ namespace Jaldanex.Guide.Studio.ObjectDatabase
                     for (var i = 0; i < array.Count; i++)
                     {
                         var index = i;
-                        list.Add(ReadValue(array[i], references, resolved =>
-                        {
-                            var copy = list.ToList();
-                            copy[index] = resolved;
-                            list = copy;
-                            setResolved(copy);
-                        }));
+                        list.Add(ReadValue(array[i], references, resolved => list[index] = resolved));
                     }
 
                     return list;
