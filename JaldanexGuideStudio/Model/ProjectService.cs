@@ -1,4 +1,3 @@
-using System;
 using System.ComponentModel.Composition;
 using Jaldanex.Guide.Studio.Model.Elements;
 
@@ -9,16 +8,6 @@ namespace Jaldanex.Guide.Studio.Model
     /// </summary>
     public interface IProjectService
     {
-        /// <summary>
-        /// The open project, or null.
-        /// </summary>
-        IProjectContext Current { get; }
-
-        /// <summary>
-        /// Raised after a project was opened.
-        /// </summary>
-        event EventHandler CurrentChanged;
-
         /// <summary>
         /// Opens the project folder (no project file: an empty project) and makes it the current one.
         /// </summary>
@@ -32,18 +21,16 @@ namespace Jaldanex.Guide.Studio.Model
     [PartCreationPolicy(CreationPolicy.Shared)]
     public class ProjectService : IProjectService
     {
-        /// <inheritdoc />
+        /// <summary>
+        /// The open project, or null.
+        /// </summary>
         [Export(typeof(IProjectContext))]
         public IProjectContext Current { get; private set; }
-
-        /// <inheritdoc />
-        public event EventHandler CurrentChanged;
 
         /// <inheritdoc />
         public IProjectContext Open(string folder)
         {
             Current = ProjectContext.Open(folder);
-            CurrentChanged?.Invoke(this, EventArgs.Empty);
             return Current;
         }
     }

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 
 namespace Jaldanex.Guide.Studio.Model.Elements.Script
@@ -19,10 +18,6 @@ namespace Jaldanex.Guide.Studio.Model.Elements.Script
     /// </summary>
     public interface IScriptTriggers : IModelElement
     {
-        /// <summary>
-        /// The referenced triggers.
-        /// </summary>
-        IEnumerable<IModelPart> Triggers { get; }
     }
 
     /// <summary>
@@ -160,16 +155,6 @@ namespace Jaldanex.Guide.Studio.Model.Elements.Script
     /// </summary>
     public class ScriptTriggers : ModelElement, IScriptTriggers
     {
-        /// <inheritdoc />
-        public IEnumerable<IModelPart> Triggers => (GetValue("triggers") as IList<object> ?? new List<object>()).OfType<IModelPart>();
-
-        /// <summary>
-        /// Sets the referenced triggers.
-        /// </summary>
-        public void SetTriggers(IEnumerable<IModelPart> triggers)
-        {
-            SetValue("triggers", triggers.Cast<object>().ToList());
-        }
     }
 
     /// <summary>The scripted value element.</summary>

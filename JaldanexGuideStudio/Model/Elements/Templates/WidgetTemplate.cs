@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using Jaldanex.Guide.Studio.Model.Elements.Value;
 using Jaldanex.Guide.Studio.Model.Elements.Widget;
@@ -15,11 +14,6 @@ namespace Jaldanex.Guide.Studio.Model.Elements.Templates
         /// The root widget of the template's tree.
         /// </summary>
         IWidget Root { get; }
-
-        /// <summary>
-        /// The interface properties.
-        /// </summary>
-        IEnumerable<IWidgetPropertyHandle> InterfaceProperties { get; }
 
         /// <summary>
         /// The value of an interface property, or null.
@@ -59,7 +53,7 @@ namespace Jaldanex.Guide.Studio.Model.Elements.Templates
         public WidgetTemplate()
         {
             _root = CreateCollection<IWidget>(nameof(Root));
-            _interface = CreateCollection<IWidgetProperty>(nameof(InterfaceProperties));
+            _interface = CreateCollection<IWidgetProperty>("InterfaceProperties");
         }
 
         /// <summary>
@@ -77,9 +71,6 @@ namespace Jaldanex.Guide.Studio.Model.Elements.Templates
                 }
             }
         }
-
-        /// <inheritdoc />
-        public IEnumerable<IWidgetPropertyHandle> InterfaceProperties => _interface;
 
         /// <inheritdoc />
         public ModelValue GetInterfaceValue(IWidgetPropertyHandle property)
