@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Jaldanex.Guide.Studio.Model.Elements.Value;
 using Jaldanex.Guide.Studio.Model.Elements.Widget;
 
 namespace Jaldanex.Guide.Studio.Model.StandardTypes.Property
@@ -13,7 +14,7 @@ namespace Jaldanex.Guide.Studio.Model.StandardTypes.Property
         /// </summary>
         public static int? GetIntPropertyValue(this IWidget widget, string propertyName)
         {
-            return widget.GetPropertyValue(new PropertyName(propertyName))?.Get<int?>();
+            return GetValue(widget, propertyName)?.Get<int?>();
         }
 
         /// <summary>
@@ -21,7 +22,7 @@ namespace Jaldanex.Guide.Studio.Model.StandardTypes.Property
         /// </summary>
         public static float? GetFloatPropertyValue(this IWidget widget, string propertyName)
         {
-            return widget.GetPropertyValue(new PropertyName(propertyName))?.Get<float?>();
+            return GetValue(widget, propertyName)?.Get<float?>();
         }
 
         /// <summary>
@@ -29,19 +30,12 @@ namespace Jaldanex.Guide.Studio.Model.StandardTypes.Property
         /// </summary>
         public static IList<T> GetListFromProperty<T>(this IWidget widget, string propertyName)
         {
-            return widget.GetPropertyValue(new PropertyName(propertyName))?.Get<IList<T>>();
+            return GetValue(widget, propertyName)?.Get<IList<T>>();
         }
 
-        private sealed class PropertyName : IWidgetPropertyHandle
+        private static ModelValue GetValue(IWidget widget, string propertyName)
         {
-            public PropertyName(string name)
-            {
-                Name = name;
-            }
-
-            public string Name { get; }
-
-            public Elements.IModelPart Parent => null;
+            return ((Widget)widget).FindProperty(propertyName)?.Value;
         }
     }
 }
