@@ -44,15 +44,10 @@ namespace Jaldanex.Guide.Studio.Model.Actions.Search
 
             // A script names a data item or an event by its name as a whole word.
             var name = new Regex(@"\b" + Regex.Escape(((INamedModelElement)referenced).Name) + @"\b");
-            var uses = Descendants((ModelElement)projectContext.Project.Model).OfType<IScriptFunction>()
+            var uses = ((ModelElement)projectContext.Project.Model).SelfAndDescendants().OfType<IScriptFunction>()
                     .SelectMany(script => name.Matches(script.Script ?? string.Empty).Cast<Match>()
                             .Select(match => new ReferencePart(new TextLocationPart(script, match.Index, match.Length), referenced)));
             return references.Concat(uses);
-        }
-
-        private static IEnumerable<ModelElement> Descendants(ModelElement element)
-        {
-            return element.Children.SelectMany(Descendants).Prepend(element);
         }
 
         private static IEnumerable<IModelPart> FindIn(ModelElement element, string searchText)
