@@ -1,9 +1,9 @@
 // Stand-in for the scene renderer's thumbnail cache (Jaldanex.Guide.Studio.SceneController): a thumbnail
 // here is a blank placeholder of the widget's size; nothing is rendered.
 using System.ComponentModel.Composition;
-using System.Linq;
 using Jaldanex.Guide.Studio.Model.Elements;
 using Jaldanex.Guide.Studio.Model.Elements.Widget;
+using Jaldanex.Guide.Studio.Model.StandardTypes.Property;
 
 namespace Jaldanex.Guide.Studio.SceneController
 {
@@ -71,8 +71,7 @@ namespace Jaldanex.Guide.Studio.SceneController
 
         private static int GetSize(IWidget widget, string propertyName)
         {
-            var property = widget?.Properties.FirstOrDefault(p => p.Name == propertyName);
-            return property == null ? 0 : widget.GetPropertyValue(property)?.Get<int>() ?? 0;
+            return widget?.GetIntPropertyValue(propertyName) ?? 0;
         }
     }
 }
