@@ -8,7 +8,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Jaldanex.Guide.Studio.Controller;
 using Jaldanex.Guide.Studio.Misc;
-using Jaldanex.Guide.Studio.Model;
 using Jaldanex.Guide.Studio.Model.Actions;
 using Jaldanex.Guide.Studio.Model.Actions.Service;
 using Jaldanex.Guide.Studio.Model.Elements;
@@ -18,6 +17,7 @@ using Jaldanex.Guide.Studio.Model.Elements.StateMachine;
 using Jaldanex.Guide.Studio.Model.Elements.StateMachine.Specialized;
 using Jaldanex.Guide.Studio.Mvvm;
 using Jaldanex.Guide.Studio.TaskManager;
+using Jaldanex.Guide.Tests.Support;
 using Xunit;
 
 namespace Jaldanex.Guide.Tests.Services
@@ -27,7 +27,7 @@ namespace Jaldanex.Guide.Tests.Services
     /// </summary>
     public class SharedServicesTests : IDisposable
     {
-        private readonly string _folder = Path.Combine(Path.GetTempPath(), "svc-" + Guid.NewGuid().ToString("N"));
+        private readonly ProjectFixture _project = new ProjectFixture();
         private readonly CompositionContainer _container;
         private readonly IProjectContext _context;
         private readonly Event _start = new Event { Name = "Start" };
@@ -35,11 +35,10 @@ namespace Jaldanex.Guide.Tests.Services
 
         public SharedServicesTests()
         {
-            _container = new CompositionContainer(new TypeCatalog(typeof(ProjectService), typeof(ModelElementService),
+            _container = new CompositionContainer(new TypeCatalog(typeof(ModelElementService),
                 typeof(CopyPasteService), typeof(RenameController), typeof(DefaultTaskManager)),
                 CompositionOptions.DisableSilentRejection);
-            Directory.CreateDirectory(_folder);
-            _context = _container.GetExportedValue<IProjectService>().Open(_folder);
+            _context = _project.Context;
             _context.Project.Model.Events.Items.Add(_start);
             _context.Project.Model.Events.Items.Add(_stop);
         }
@@ -49,10 +48,7 @@ namespace Jaldanex.Guide.Tests.Services
         public void Dispose()
         {
             _container.Dispose();
-            if (Directory.Exists(_folder))
-            {
-                Directory.Delete(_folder, true);
-            }
+            _project.Dispose();
         }
 
         [Fact(Timeout = 10000)]
@@ -69,7 +65,7 @@ namespace Jaldanex.Guide.Tests.Services
             Assert.Equal(NotifyCollectionChangedAction.Remove, changes.Single().Action);
             Assert.Equal(0, changes.Single().OldStartingIndex);
             Assert.Same(_start, changes.Single().OldItems[0]);
-            Assert.DoesNotContain("Start", File.ReadAllText(Path.Combine(_folder, "project.json")));
+            Assert.DoesNotContain("Start", File.ReadAllText(_project.FilePath));
         }
 
         [Fact(Timeout = 10000)]
@@ -120,7 +116,7 @@ namespace Jaldanex.Guide.Tests.Services
                 () => errors++, () => updates++);
             Assert.Equal("raise(Begin); raise(StartLater);", machine.EnterAction.Script);
             Assert.Equal(2, updates);
-            Assert.Contains("Halt", File.ReadAllText(Path.Combine(_folder, "project.json")));
+            Assert.Contains("Halt", File.ReadAllText(_project.FilePath));
         }
 
         [Fact(Timeout = 10000)]

@@ -2,15 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
-using System.IO;
 using System.Linq;
-using Jaldanex.Guide.Studio.Model;
 using Jaldanex.Guide.Studio.Model.Elements;
 using Jaldanex.Guide.Studio.Model.Elements.Event;
 using Jaldanex.Guide.Studio.Workbench;
 using Jaldanex.Guide.Studio.Workbench.Controller;
 using Jaldanex.Guide.Studio.Workbench.Selection;
 using Jaldanex.Guide.Studio.Workbench.ViewModels;
+using Jaldanex.Guide.Tests.Support;
 using Xunit;
 
 namespace Jaldanex.Guide.Tests.Workbench
@@ -20,7 +19,7 @@ namespace Jaldanex.Guide.Tests.Workbench
     /// </summary>
     public class WorkbenchTests : IDisposable
     {
-        private readonly string _folder = Path.Combine(Path.GetTempPath(), "wb-" + Guid.NewGuid().ToString("N"));
+        private readonly ProjectFixture _project = new ProjectFixture();
         private readonly CompositionContainer _container;
         private readonly WorkbenchViewModel _workbench;
         private readonly INavigationController _navigation;
@@ -28,12 +27,10 @@ namespace Jaldanex.Guide.Tests.Workbench
 
         public WorkbenchTests()
         {
-            _container = new CompositionContainer(new TypeCatalog(typeof(ProjectService), typeof(NavigationController),
+            _container = new CompositionContainer(new TypeCatalog(typeof(NavigationController),
                 typeof(EventPartFactory), typeof(OtherPartFactory)), CompositionOptions.DisableSilentRejection);
-            var projectContext = _container.GetExportedValue<IProjectService>().Open(_folder);
-            projectContext.Project.Model.Events.Items.Add(_event);
-            _workbench = new WorkbenchViewModel(_container.GetExportedValue<IProjectContext>(),
-                _container.GetExportedValues<IDockablePartFactory>(), null);
+            _project.Module.Events.Items.Add(_event);
+            _workbench = new WorkbenchViewModel(_project.Context, _container.GetExportedValues<IDockablePartFactory>(), null);
             _navigation = _container.GetExportedValue<INavigationController>();
         }
 
@@ -41,10 +38,7 @@ namespace Jaldanex.Guide.Tests.Workbench
         {
             _workbench.Dispose();
             _container.Dispose();
-            if (Directory.Exists(_folder))
-            {
-                Directory.Delete(_folder, true);
-            }
+            _project.Dispose();
         }
 
         [Fact]
