@@ -99,13 +99,10 @@ namespace Jaldanex.Guide.Studio.Photoshop.ViewModels
         /// </summary>
         public void UpdateSelection(SelectionSource source, ModelSelection selection)
         {
-            for (var part = selection.FirstOrDefault(); part != null; part = part.Parent)
+            var part = selection.FirstOrDefault()?.GetNearest<IModelPart>(p => p is IView || p is IWidgetTemplate);
+            if (part != null)
             {
-                if (part is IView || part is IWidgetTemplate)
-                {
-                    Target = (part as IWidgetTemplate)?.Root ?? (IWidget) part;
-                    return;
-                }
+                Target = (part as IWidgetTemplate)?.Root ?? (IWidget) part;
             }
         }
     }
