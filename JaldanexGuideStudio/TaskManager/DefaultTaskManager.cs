@@ -1,6 +1,4 @@
-using System;
 using System.ComponentModel.Composition;
-using System.Threading.Tasks;
 using Jaldanex.Guide.Studio.Model.Actions;
 
 namespace Jaldanex.Guide.Studio.TaskManager
@@ -12,10 +10,5 @@ namespace Jaldanex.Guide.Studio.TaskManager
     [PartCreationPolicy(CreationPolicy.Shared)]
     public class DefaultTaskManager : ITaskManager
     {
-        /// <inheritdoc />
-        public Task<T> Enqueue<T>(Func<T> work)
-        {
-            return ModelAction.Enqueue(work);
-        }
     }
 }
