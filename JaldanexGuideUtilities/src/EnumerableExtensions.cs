@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Jaldanex.Guide.Utilities
 {
@@ -8,6 +9,14 @@ namespace Jaldanex.Guide.Utilities
     /// </summary>
     public static class EnumerableExtensions
     {
+        /// <summary>
+        /// Returns true if <paramref name="source"/> is null or has no element.
+        /// </summary>
+        public static bool IsEmpty<T>(this IEnumerable<T> source)
+        {
+            return source == null || !source.Any();
+        }
+
         /// <summary>
         /// The position of the first item equal to <paramref name="item"/>, or -1.
         /// </summary>
