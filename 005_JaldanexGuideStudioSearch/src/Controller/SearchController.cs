@@ -22,7 +22,7 @@ namespace Jaldanex.Guide.Studio.Search.Controller
     [Export(typeof(ISearchController))]
     [Export(typeof(ISearchLauncher))]
     [PartCreationPolicy(CreationPolicy.Shared)]
-    internal class SearchController : ISearchController, ISearchLauncher, IPartImportsSatisfiedNotification
+    internal class SearchController : ISearchController, ISearchLauncher
     {
         // The first factory that accepts a part wins, so the VTA factories come before the view and
         // template ones (an animated widget may also sit in a view or template).
@@ -57,14 +57,22 @@ namespace Jaldanex.Guide.Studio.Search.Controller
         private readonly INavigationController _navigationController;
         private readonly IProjectContext _projectContext;
         private readonly DelegateCommand _refreshCommand;
+        private readonly SearchResultFactories _factories;
 
         /// <summary>
-        /// Creates the overlay with one category view model and one filter per category.
+        /// Orders the imported factories and creates the overlay with one category view model and
+        /// one filter per category.
         /// </summary>
         [ImportingConstructor]
         public SearchController(ISearchService searchService, IDispatcher dispatcher, IWindowManager windowManager,
-                                INavigationController navigationController, IProjectContext projectContext)
+                                INavigationController navigationController, IProjectContext projectContext,
+                                [ImportMany] IEnumerable<ISearchResultFactory> resultFactories,
+                                [ImportMany] IEnumerable<IReferenceSearchResultFactory> referenceFactories,
+                                [ImportMany] IEnumerable<ISearchPreviewFactory> previewFactories)
         {
+            _factories = new SearchResultFactories(InOrder(resultFactories, ResultFactoryOrder),
+                                                   InOrder(referenceFactories, ReferenceFactoryOrder),
+                                                   InOrder(previewFactories, PreviewFactoryOrder));
             _searchService = searchService;
             _dispatcher = dispatcher;
             _windowManager = windowManager;
@@ -102,48 +110,17 @@ namespace Jaldanex.Guide.Studio.Search.Controller
         public event EventHandler<SearchResultEventArgs> SearchCompleted;
 
         /// <summary>
-        /// Gets or sets the imported result factories.
-        /// </summary>
-        [ImportMany]
-        public IEnumerable<ISearchResultFactory> ResultFactories { get; set; }
-
-        /// <summary>
-        /// Gets or sets the imported reference factories.
-        /// </summary>
-        [ImportMany]
-        public IEnumerable<IReferenceSearchResultFactory> ReferenceFactories { get; set; }
-
-        /// <summary>
-        /// Gets or sets the imported preview factories.
-        /// </summary>
-        [ImportMany]
-        public IEnumerable<ISearchPreviewFactory> PreviewFactories { get; set; }
-
-        /// <summary>
         /// Gets the overlay.
         /// </summary>
         public SearchOverlayViewModel Overlay { get; }
-
-        /// <summary>
-        /// Gets the factories in the order they are asked.
-        /// </summary>
-        public SearchResultFactories Factories { get; private set; }
 
         /// <inheritdoc />
         public object SearchBox { get; }
 
         /// <inheritdoc />
-        public void OnImportsSatisfied()
-        {
-            Factories = new SearchResultFactories(InOrder(ResultFactories, ResultFactoryOrder),
-                                                  InOrder(ReferenceFactories, ReferenceFactoryOrder),
-                                                  InOrder(PreviewFactories, PreviewFactoryOrder));
-        }
-
-        /// <inheritdoc />
         public ISearchPreviewViewModel CreatePreview(IProjectContext projectContext, IModelPart modelPart)
         {
-            return Factories.CreatePreview(modelPart, projectContext);
+            return _factories.CreatePreview(modelPart, projectContext);
         }
 
         /// <inheritdoc />
@@ -151,7 +128,7 @@ namespace Jaldanex.Guide.Studio.Search.Controller
         {
             Show();
             Overlay.LastSearchAction = () => Search(searchText);
-            await Overlay.Search(_searchService, _projectContext, searchText, Factories, _dispatcher);
+            await Overlay.Search(_searchService, _projectContext, searchText, _factories, _dispatcher);
             OnSearchEnded();
         }
 
@@ -160,7 +137,7 @@ namespace Jaldanex.Guide.Studio.Search.Controller
         {
             Show();
             Overlay.LastSearchAction = () => ReferenceSearch(modelPart);
-            await Overlay.ReferenceSearch(_projectContext, modelPart, Factories);
+            await Overlay.ReferenceSearch(_projectContext, modelPart, _factories);
             OnSearchEnded();
         }
 
@@ -235,16 +212,16 @@ namespace Jaldanex.Guide.Studio.Search.Controller
         private void CollectReferences(SearchResultItemViewModel result)
         {
             var ctx = _projectContext;
-            var parts = _searchService.FindReferences(ctx, result.Part).Concat<IModelPart>(Factories.GetVirtualReferences(result.Part, ctx));
-            var references = parts.Where(part => Factories.CanHandleReferenceResult(part, ctx))
+            var parts = _searchService.FindReferences(ctx, result.Part).Concat<IModelPart>(_factories.GetVirtualReferences(result.Part, ctx));
+            var references = parts.Where(part => _factories.CanHandleReferenceResult(part, ctx))
                     .Select(part => new SearchResultItemViewModel
                     {
-                        Name = Factories.GetReferenceName(part, ctx),
-                        Type = Factories.GetResultType(part, ctx),
-                        ReferenceType = Factories.GetReferenceType(part, ctx),
-                        Part = Factories.GetReferencingPart(part, ctx),
-                        JumpTarget = Factories.GetReferencingJumpTarget(part, ctx),
-                        IconPart = Factories.GetReferencingIconPart(part, ctx),
+                        Name = _factories.GetReferenceName(part, ctx),
+                        Type = _factories.GetResultType(part, ctx),
+                        ReferenceType = _factories.GetReferenceType(part, ctx),
+                        Part = _factories.GetReferencingPart(part, ctx),
+                        JumpTarget = _factories.GetReferencingJumpTarget(part, ctx),
+                        IconPart = _factories.GetReferencingIconPart(part, ctx),
                         Parent = result
                     });
             result.References = new ObservableCollection<SearchResultItemViewModel>(references);
