@@ -42,7 +42,7 @@ namespace Jaldanex.Guide.Studio.Events.ViewModels
         /// <summary>
         /// True once <see cref="Data"/> is built and filled.
         /// </summary>
-        public bool IsLoaded { get; private set; }
+        public bool IsLoaded => _data != null;
 
         /// <summary>
         /// The row view model; reading it before it is loaded starts the load and gives null.
@@ -73,7 +73,6 @@ namespace Jaldanex.Guide.Studio.Events.ViewModels
             EventViewModel data = null;
             await _dispatcher.InvokeAsync(() => data = _createData(Event));
             _data = data;
-            IsLoaded = true;
             OnPropertyChanged(nameof(Data));
             OnPropertyChanged(nameof(IsLoaded));
             return data;
