@@ -43,7 +43,7 @@ namespace Jaldanex.Guide.Tests.Search
     /// </summary>
     public class SearchTests : IDisposable
     {
-        private readonly string _folder = Path.Combine(Path.GetTempPath(), "search-" + Guid.NewGuid().ToString("N"));
+        private readonly TemporaryDirectory _folder = new TemporaryDirectory(Path.Combine(Path.GetTempPath(), "search-" + Guid.NewGuid().ToString("N")));
         private readonly QueuedDispatcher _dispatcher = new QueuedDispatcher();
         private readonly RecordingWindowManager _windowManager = new RecordingWindowManager();
         private readonly CompositionContainer _container;
@@ -62,7 +62,6 @@ namespace Jaldanex.Guide.Tests.Search
 
         public SearchTests()
         {
-            Directory.CreateDirectory(_folder);
             var searchTypes = LoadableTypes(typeof(SearchController).Assembly);
             var catalog = new TypeCatalog(searchTypes.Concat(new[]
             {
@@ -73,7 +72,7 @@ namespace Jaldanex.Guide.Tests.Search
             _container = new CompositionContainer(catalog, CompositionOptions.DisableSilentRejection);
             _container.ComposeExportedValue<IDispatcher>(_dispatcher);
             _container.ComposeExportedValue<IWindowManager>(_windowManager);
-            _context = _container.GetExportedValue<IProjectService>().Open(_folder);
+            _context = _container.GetExportedValue<IProjectService>().Open(_folder.Path);
             BuildModel((Studio.Model.Elements.Module)_context.Project.Model);
             _workbench = new WorkbenchViewModel(_context, _container.GetExportedValues<IDockablePartFactory>(), _container.GetExport<ISearchLauncher>());
             _windowManager.MainWindow = _workbench;
@@ -84,10 +83,7 @@ namespace Jaldanex.Guide.Tests.Search
         {
             _workbench.Dispose();
             _container.Dispose();
-            if (Directory.Exists(_folder))
-            {
-                Directory.Delete(_folder, true);
-            }
+            _folder.Dispose();
         }
 
         private SearchOverlayViewModel Overlay => _controller.Overlay;
