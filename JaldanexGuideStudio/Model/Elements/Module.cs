@@ -46,11 +46,6 @@ namespace Jaldanex.Guide.Studio.Model.Elements
         /// The state machines.
         /// </summary>
         ModelCollection<ICompoundState> StateMachines { get; }
-
-        /// <summary>
-        /// The scene configurations.
-        /// </summary>
-        ModelCollection<ISceneConfiguration> SceneConfigurations { get; }
     }
 
     /// <summary>
@@ -70,7 +65,7 @@ namespace Jaldanex.Guide.Studio.Model.Elements
             Templates = CreateCollection<IWidgetTemplate>(nameof(Templates));
             DataPool = CreateCollection<IDpItem>(nameof(DataPool));
             StateMachines = CreateCollection<ICompoundState>(nameof(StateMachines));
-            SceneConfigurations = CreateCollection<ISceneConfiguration>(nameof(SceneConfigurations));
+            CreateCollection<ISceneConfiguration>("SceneConfigurations"); // filled from the project file only
         }
 
         /// <inheritdoc />
@@ -93,9 +88,6 @@ namespace Jaldanex.Guide.Studio.Model.Elements
 
         /// <inheritdoc />
         public ModelCollection<ICompoundState> StateMachines { get; }
-
-        /// <inheritdoc />
-        public ModelCollection<ISceneConfiguration> SceneConfigurations { get; }
     }
 
     /// <summary>

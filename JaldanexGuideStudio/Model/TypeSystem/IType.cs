@@ -49,11 +49,6 @@ namespace Jaldanex.Guide.Studio.TypeSystem
     public interface ITypeManager
     {
         /// <summary>
-        /// All known types.
-        /// </summary>
-        IEnumerable<IType> Types { get; }
-
-        /// <summary>
         /// The type of that name; an unknown name gives a new project type deriving from the category's base.
         /// </summary>
         IType GetType(string name);

@@ -22,18 +22,6 @@ namespace Jaldanex.Guide.Studio.TypeSystem
         }
 
         /// <inheritdoc />
-        public IEnumerable<IType> Types
-        {
-            get
-            {
-                lock (_types)
-                {
-                    return _types.Values.ToList();
-                }
-            }
-        }
-
-        /// <inheritdoc />
         public IType GetType(string name)
         {
             if (name == null)
