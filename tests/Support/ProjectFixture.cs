@@ -3,6 +3,7 @@ using System.IO;
 using Jaldanex.Guide.Studio.Model;
 using Jaldanex.Guide.Studio.Model.Elements;
 using Jaldanex.Guide.Studio.ObjectDatabase;
+using Jaldanex.Guide.Utilities;
 
 namespace Jaldanex.Guide.Tests.Support
 {
@@ -11,13 +12,14 @@ namespace Jaldanex.Guide.Tests.Support
     /// </summary>
     public sealed class ProjectFixture : IDisposable
     {
+        private readonly TemporaryDirectory _folder;
+
         /// <summary>
         /// Creates the folder, writes <paramref name="projectJson"/> as its project file when given, and opens it.
         /// </summary>
         public ProjectFixture(string projectJson = null)
         {
-            Folder = Path.Combine(Path.GetTempPath(), "jgs-test-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(Folder);
+            _folder = new TemporaryDirectory(Path.Combine(Path.GetTempPath(), "jgs-test-" + Guid.NewGuid().ToString("N")));
             if (projectJson != null)
             {
                 File.WriteAllText(FilePath, projectJson);
@@ -29,7 +31,7 @@ namespace Jaldanex.Guide.Tests.Support
         /// <summary>
         /// The project folder.
         /// </summary>
-        public string Folder { get; }
+        public string Folder => _folder.Path;
 
         /// <summary>
         /// The project file.
@@ -59,7 +61,7 @@ namespace Jaldanex.Guide.Tests.Support
         /// </summary>
         public void Dispose()
         {
-            Directory.Delete(Folder, true);
+            _folder.Dispose();
         }
     }
 }
