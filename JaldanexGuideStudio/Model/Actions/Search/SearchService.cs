@@ -52,22 +52,20 @@ namespace Jaldanex.Guide.Studio.Model.Actions.Search
 
         private static IEnumerable<IModelPart> FindIn(ModelElement element, string searchText)
         {
-            if (element is IScriptFunction script)
+            foreach (var descendant in element.SelfAndDescendants())
             {
-                var text = script.Script ?? string.Empty;
-                for (var index = IndexOf(text, searchText, 0); index >= 0; index = IndexOf(text, searchText, index + searchText.Length))
+                if (descendant is IScriptFunction script)
                 {
-                    yield return new TextLocationPart(script, index, searchText.Length);
+                    var text = script.Script ?? string.Empty;
+                    for (var index = IndexOf(text, searchText, 0); index >= 0; index = IndexOf(text, searchText, index + searchText.Length))
+                    {
+                        yield return new TextLocationPart(script, index, searchText.Length);
+                    }
                 }
-            }
-            else if (IndexOf(element.Name, searchText, 0) >= 0 || element.Values.Any(value => IndexOf(TextOf(value.Value), searchText, 0) >= 0))
-            {
-                yield return element;
-            }
-
-            foreach (var hit in element.Children.ToList().SelectMany(child => FindIn(child, searchText)))
-            {
-                yield return hit;
+                else if (IndexOf(descendant.Name, searchText, 0) >= 0 || descendant.Values.Any(value => IndexOf(TextOf(value.Value), searchText, 0) >= 0))
+                {
+                    yield return descendant;
+                }
             }
         }
 
