@@ -54,11 +54,19 @@ namespace Jaldanex.Guide.Studio.Model.Elements.Event
         public IEventGroup EventGroup
         {
             get { return GetValue("group") as IEventGroup; }
-            set { SetValue("group", value); OnPropertyChanged(nameof(EventGroup)); }
+            set { SetValue("group", value); }
         }
 
         /// <inheritdoc />
         public ModelCollection<IEventParameter> Parameters { get; }
+
+        /// <summary>
+        /// Tells a change of the stored group under <see cref="EventGroup"/>.
+        /// </summary>
+        protected internal override void OnPropertyChanged(string propertyName)
+        {
+            base.OnPropertyChanged(propertyName == "group" ? nameof(EventGroup) : propertyName);
+        }
     }
 
     /// <summary>
