@@ -81,13 +81,7 @@ namespace Jaldanex.Guide.Studio.Model.Actions.Service
 
             var stem = name.TrimEnd("0123456789".ToCharArray());
             stem = stem.Length == 0 ? name + "_" : stem;
-            var number = 1;
-            while (taken.Contains(stem + number))
-            {
-                number++;
-            }
-
-            return stem + number;
+            return ElementNames.GetFreeName(stem, taken);
         }
 
         private static ModelElement Clone(ModelElement source)

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Linq;
 using Jaldanex.Guide.Studio.Model.Elements;
@@ -40,7 +39,7 @@ namespace Jaldanex.Guide.Studio.Model.Actions.Service
         /// <inheritdoc />
         public IEvent CreateEvent(IWriteSession session, IProjectContext projectContext, IModule module)
         {
-            var evt = new Event { Name = GetFreeName("Event", module.Events.Items) };
+            var evt = new Event { Name = ElementNames.GetFreeName("Event", module.Events.Items.Select(e => e.Name)) };
             module.Events.Items.Add(evt);
             return evt;
         }
@@ -48,7 +47,7 @@ namespace Jaldanex.Guide.Studio.Model.Actions.Service
         /// <inheritdoc />
         public IEventParameter AddParameter(IWriteSession session, IEvent evt, IType type)
         {
-            var parameter = new EventParameter { Name = GetFreeName("Parameter", evt.Parameters), TypeName = type.DefaultName };
+            var parameter = new EventParameter { Name = ElementNames.GetFreeName("Parameter", evt.Parameters.Select(p => p.Name)), TypeName = type.DefaultName };
             evt.Parameters.Add(parameter);
             return parameter;
         }
@@ -57,18 +56,6 @@ namespace Jaldanex.Guide.Studio.Model.Actions.Service
         public void SetEventGroup(IWriteSession session, IEvent evt, IEventGroup eventGroup)
         {
             evt.EventGroup = eventGroup;
-        }
-
-        private static string GetFreeName(string stem, IEnumerable<INamedModelElement> siblings)
-        {
-            var taken = new HashSet<string>(siblings.Select(s => s.Name));
-            var number = 1;
-            while (taken.Contains(stem + number))
-            {
-                number++;
-            }
-
-            return stem + number;
         }
     }
 }

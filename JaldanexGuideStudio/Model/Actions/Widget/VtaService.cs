@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Linq;
+using Jaldanex.Guide.Studio.Model.Actions.Service;
 using Jaldanex.Guide.Studio.Model.Elements;
 using Jaldanex.Guide.Studio.Model.Elements.Widget;
 using Jaldanex.Guide.Studio.Model.Session;
@@ -58,9 +59,8 @@ namespace Jaldanex.Guide.Studio.Model.Actions.Widget
             }
 
             var animation = Kinds[typeof(T)]();
-            var baseName = animation.GetType().Name;
-            var names = new HashSet<string>(configuration.Animations.Select(a => a.Name));
-            animation.Name = Enumerable.Range(1, names.Count + 1).Select(i => baseName + i).First(n => !names.Contains(n));
+            animation.Name = ElementNames.GetFreeName(animation.GetType().Name,
+                configuration.Animations.Select(a => a.Name));
             if (animation is ChangeAnimation changeAnimation)
             {
                 changeAnimation.Target = target;
