@@ -268,9 +268,9 @@ namespace Jaldanex.Guide.Studio.Events.ViewModels
                 onNameUpdated: () => ActivateRename(RenameMode.None, viewModel));
             
             eventComponentViewModel.RequestFocus();
-            // The filter is reset to the new name so the renamed event stays visible under live
-            // filtering.
-            eventComponentViewModel.ResetFilter(newName);
+            // The filter is reset to the event's current name (the new one, or the old one after a
+            // refused rename) so the event stays visible under live filtering.
+            eventComponentViewModel.ResetFilter(viewModel.Event.Name);
             // Scrolling is queued on the dispatcher so it happens after the view has applied the
             // filter reset.
             await eventComponentViewModel.Dispatcher.InvokeAsync(eventComponentViewModel.BringSelectionIntoView);

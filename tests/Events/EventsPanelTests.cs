@@ -119,6 +119,7 @@ namespace Jaldanex.Guide.Tests.Events
             row.CommitRenameCommand.Execute(null);
             Assert.Equal("Begin", _start.Name);
             Assert.Equal("Begin", row.EventName);
+            Assert.Equal("Begin", _panel.FilterText);
         }
 
         [Fact]
