@@ -63,7 +63,7 @@ namespace Jaldanex.Guide.Studio.Photoshop.ViewModels
         public ICommand RefreshCommand { get; }
 
         /// <summary>
-        /// The selected view, or the root widget of the selected template; null until one is selected.
+        /// The selected view, or the root widget of the selected template; null until one is selected, and for a template without a root.
         /// </summary>
         public IWidget Target
         {
@@ -102,7 +102,7 @@ namespace Jaldanex.Guide.Studio.Photoshop.ViewModels
             var part = selection.FirstOrDefault()?.GetNearest<IModelPart>(p => p is IView || p is IWidgetTemplate);
             if (part != null)
             {
-                Target = (part as IWidgetTemplate)?.Root ?? (IWidget) part;
+                Target = part is IWidgetTemplate template ? template.Root : (IWidget) part;
             }
         }
     }

@@ -16,6 +16,7 @@ using Jaldanex.Guide.Studio.Model.Elements;
 using Jaldanex.Guide.Studio.Model.Elements.StateMachine;
 using Jaldanex.Guide.Studio.Model.Elements.StateMachine.Specialized;
 using Jaldanex.Guide.Studio.Model.Elements.TargetTypes;
+using Jaldanex.Guide.Studio.Model.Elements.Templates;
 using Jaldanex.Guide.Studio.Model.Elements.Value;
 using Jaldanex.Guide.Studio.Model.Elements.Widget;
 using Jaldanex.Guide.Studio.Model.StandardTypes.Property;
@@ -99,6 +100,9 @@ namespace Jaldanex.Guide.Tests.Animation
             var popupProperties = ((VtaComponentViewModel)_workbench.ActivePart).VtaProperties;
             Assert.Equal(5, popupProperties.AnimationLists.Count());
             Assert.Equal("Popup off animations", List(popupProperties, 4).Header);
+
+            _workbench.PublishSelection(DefaultSelectionSources.Navigation, ModelSelection.FromParts(new ViewTemplate { Name = "Empty" }));
+            Assert.Null(((VtaComponentViewModel)_workbench.ActivePart).VtaProperties);
         }
 
         [Fact]

@@ -150,6 +150,8 @@ namespace Jaldanex.Guide.Tests.Photoshop
 
             workbench.PublishSelection(DefaultSelectionSources.Navigation, ModelSelection.FromParts(template.Root));
             Assert.Same(template.Root, part.Target);
+            workbench.PublishSelection(DefaultSelectionSources.Navigation, ModelSelection.FromParts(new WidgetTemplate { Name = "Empty" }));
+            Assert.Null(part.Target);
             workbench.PublishSelection(DefaultSelectionSources.Navigation, ModelSelection.FromParts(view));
             workbench.PublishSelection(DefaultSelectionSources.Navigation, ModelSelection.Empty);
             Assert.Same(view, part.Target);

@@ -9,11 +9,11 @@ namespace Jaldanex.Guide.Studio.Model.Elements.Widget
     public static class WidgetExtensions
     {
         /// <summary>
-        /// True when the widget is drawn (not an animation, curve or other logic widget).
+        /// True when the widget is drawn (not an animation, curve or other logic widget); false for null.
         /// </summary>
         public static bool IsVisualWidget(this IWidget widget)
         {
-            return (widget.WidgetType as WidgetType)?.IsVisual ?? false;
+            return (widget?.WidgetType as WidgetType)?.IsVisual ?? false;
         }
 
         /// <summary>
