@@ -134,6 +134,22 @@ namespace Jaldanex.Guide.Tests.Photoshop
         }
 
         [Fact]
+        public void AFileWithoutLayersFailsAndKeepsTheEarlierImages()
+        {
+            var bytes = File.ReadAllBytes(Path.Combine(_screens, "ui.psd"));
+            Array.Clear(bytes, 34, 4);
+            File.WriteAllBytes(Path.Combine(_screens, "ui.psd"), bytes);
+            Directory.CreateDirectory(Path.Combine(_screens, "ui"));
+            File.WriteAllText(Path.Combine(_screens, "ui", "Old.png"), "old");
+
+            Assert.False(_controller.GenerateImages(_project.Context, Asset));
+
+            Assert.Contains("no layers", Log);
+            Assert.Equal(MessageType.Error, Dialog.Type);
+            Assert.True(File.Exists(Path.Combine(_screens, "ui", "Old.png")));
+        }
+
+        [Fact]
         public void TheAssetListOffersThePsdCommandsAndImportsIntoTheSelectedView()
         {
             File.WriteAllText(Path.Combine(_screens, "notes.txt"), "not an asset");

@@ -26,6 +26,10 @@ namespace Jaldanex.Guide.Studio.Photoshop.ViewModels
             data.Skip(data.ReadInt32());
             var records = ReadLayers(data);
             logger.Log(string.Format("Canvas {0} x {1}, {2} layer records", document.Width, document.Height, records.Count));
+            if (records.Count == 0)
+            {
+                throw new InvalidDataException("The file has no layers, only a merged image.");
+            }
 
             document.FolderName = Path.GetFileNameWithoutExtension(psdFile);
             string folder = Path.Combine(resourceFolder, document.FolderName);
