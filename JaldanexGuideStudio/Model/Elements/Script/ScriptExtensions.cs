@@ -25,11 +25,13 @@ namespace Jaldanex.Guide.Studio.Editor.Script
         }
 
         /// <summary>
-        /// The owner of the script: state, transition, property, data item or scripted value.
+        /// The owner of the script: state, transition, property or data item; a script of a scripted
+        /// value, scripted list value or conditional script gives that value's owner.
         /// </summary>
         public static IModelPart GetScriptParent(this IScriptFunction script)
         {
-            return script.Parent;
+            var parent = script.Parent;
+            return parent is IScriptedValue || parent is IScriptedListValue || parent is IConditionalScript ? parent.Parent : parent;
         }
     }
 }

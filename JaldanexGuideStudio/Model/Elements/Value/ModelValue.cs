@@ -88,6 +88,12 @@ namespace Jaldanex.Guide.Studio.Model.Elements.Value
                 return (T)result;
             }
 
+            if (target == typeof(string))
+            {
+                // A referenced element gives its name.
+                return (T)(object)System.Convert.ToString(value, CultureInfo.InvariantCulture);
+            }
+
             return (T)System.Convert.ChangeType(value, target, CultureInfo.InvariantCulture);
         }
     }

@@ -75,7 +75,7 @@ namespace Jaldanex.Guide.Studio.Model.Elements.Widget
         }
 
         /// <summary>
-        /// The animation widget; created on first use.
+        /// The animation widget; created on first use. It carries the VTA's name.
         /// </summary>
         public IWidget Animation
         {
@@ -83,10 +83,22 @@ namespace Jaldanex.Guide.Studio.Model.Elements.Widget
             {
                 if (_widgets.Count == 0)
                 {
-                    _widgets.Add(new Widget(BuiltInTypes.Animation, "Animation"));
+                    _widgets.Add(new Widget(BuiltInTypes.Animation, Name));
                 }
 
                 return _widgets[0];
+            }
+        }
+
+        /// <summary>
+        /// A new name of the VTA is given to its animation widget too.
+        /// </summary>
+        protected internal override void OnPropertyChanged(string propertyName)
+        {
+            base.OnPropertyChanged(propertyName);
+            if (propertyName == nameof(Name) && _widgets.FirstOrDefault() is Widget animation)
+            {
+                animation.Name = Name;
             }
         }
     }
