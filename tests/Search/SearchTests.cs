@@ -15,6 +15,7 @@ using Jaldanex.Guide.Studio.Model.Actions.Search;
 using Jaldanex.Guide.Studio.Model.Elements;
 using Jaldanex.Guide.Studio.Model.Elements.Datapool;
 using Jaldanex.Guide.Studio.Model.Elements.Event;
+using Jaldanex.Guide.Studio.Model.Elements.Script;
 using Jaldanex.Guide.Studio.Model.Elements.StateMachine;
 using Jaldanex.Guide.Studio.Model.Elements.StateMachine.Specialized;
 using Jaldanex.Guide.Studio.Model.Elements.Templates;
@@ -161,6 +162,11 @@ namespace Jaldanex.Guide.Tests.Search
             Assert.Equal(5, Overlay.ResultItemCount);
             Assert.Same(_button, Overlay.SelectedResult.Part);
             Assert.Equal(new[] { true }, completed);
+
+            // The window manager clears every window's overlay when a dialog closes.
+            _workbench.DeactivateOverlay();
+            Run(SearchBox.SearchCommand);
+            Assert.Same(Overlay, _workbench.Overlay);
         }
 
         [Fact]
@@ -196,6 +202,7 @@ namespace Jaldanex.Guide.Tests.Search
         {
             var completed = new List<bool>();
             Run(() => _controller.Search("foo"));
+            var preview = (ViewPreviewViewModel)Overlay.Preview;
             _controller.SearchCompleted += (s, e) => completed.Add(e.HasSearchResult);
 
             Run(() => _controller.Search("nothing like this"));
@@ -203,6 +210,9 @@ namespace Jaldanex.Guide.Tests.Search
             Assert.All(Overlay.Categories, c => Assert.False(c.HasResultItems));
             Assert.Equal(0, Overlay.ResultItemCount);
             Assert.Equal(new[] { false }, completed);
+            Assert.Null(Overlay.SelectedResult);
+            Assert.Null(Overlay.Preview);
+            Assert.True(preview.Thumbnail.IsReleased);
         }
 
         [Fact]
@@ -219,7 +229,9 @@ namespace Jaldanex.Guide.Tests.Search
             Assert.Equal(new[] { ("Home", "Contains FooButton") }, References(_button, DefaultSearchCategories.Views));
             Assert.Equal(new[] { ("Main", "Contains the state FooState") }, References(_fooState, DefaultSearchCategories.States));
             Assert.Equal(new[] { ("Home", "Card1 is an instance of CardTemplate") }, References(_template, DefaultSearchCategories.Templates));
-            Assert.Equal(new[] { ("Home", "Animates Animation") }, References(_entry.Animation, DefaultSearchCategories.Vtas));
+            var animation = _entry.Animation;
+            _entry.Name = "FadeIn";
+            Assert.Equal(new[] { ("Home", "Animates FadeIn") }, References(animation, DefaultSearchCategories.Vtas));
             Assert.Equal(new[] { ("Idle.EnterAction", "Script uses the data item Speed") }, References(_speed, DefaultSearchCategories.Datapool));
             Assert.Equal(1, Overlay.ResultItemCount);
         }
@@ -239,6 +251,13 @@ namespace Jaldanex.Guide.Tests.Search
             SearchBox.SelectNextCommand.Execute(null);
             Assert.Same(_fooEvent, Overlay.SelectedResult.Part);
             Assert.Equal("Show states", states.Header);
+            var datapool = Overlay.Categories.Single(c => c.Category == DefaultSearchCategories.Datapool);
+            Overlay.SelectResultCommand.Execute(datapool);
+            SearchBox.SelectNextCommand.Execute(null);
+            Assert.Equal("FooItem", Overlay.SelectedResult.Name);
+            Overlay.SelectResultCommand.Execute(datapool);
+            SearchBox.SelectPreviousCommand.Execute(null);
+            Assert.True(datapool.IsSelected);
 
             Run(() => _controller.ReferenceSearch(_fooState));
 
@@ -273,6 +292,11 @@ namespace Jaldanex.Guide.Tests.Search
             Run(refresh);
             Assert.Empty(Hits(DefaultSearchCategories.Events));
             Assert.False(refresh.CanExecute(null));
+
+            Run(() => _controller.ReferenceSearch(_fooEvent));
+            Run(() => _context.Execute(s => _fooEvent.Remove()));
+            Run(refresh);
+            Assert.Empty(Hits(DefaultSearchCategories.Events));
         }
 
         [Fact]
@@ -304,7 +328,30 @@ namespace Jaldanex.Guide.Tests.Search
             Assert.Same(_fooState, editor.SelectedState);
             Assert.Equal("FooEvent", Assert.IsType<EventPreviewViewModel>(Preview(_fooEvent)).Name);
             Assert.Equal("3", Assert.IsType<DatapoolPreviewViewModel>(Preview(_speed)).Value);
+            var link = new DpItem { Name = "Link", Value = new ModelValue(BuiltInTypes.Reference, _home) };
+            Assert.Equal("Home", Assert.IsType<DatapoolPreviewViewModel>(Preview(link)).Value);
             Assert.Same(NoPreviewViewModel.Instance, Preview(_context.Project.Model));
+        }
+
+        [Fact]
+        public void AScriptOfAPropertySortsBeforeAScriptOfADataItem()
+        {
+            ScriptedValue Scripted(IList<IModelElement> scripts)
+            {
+                var value = new ScriptedValue();
+                value.SetScript("Read", "return 1;");
+                scripts.Add(value);
+                return value;
+            }
+
+            _button.SetPropertyValue("text", new ModelValue(BuiltInTypes.String, "Go"));
+            var property = Scripted(_button.FindProperty("text").Scripts);
+            var item = Scripted(_speed.Scripts);
+            SearchResultItemViewModel Hit(ScriptedValue value) => new SearchResultItemViewModel { Part = new TextLocationPart(value.Read, 0) };
+
+            var comparer = Overlay.Categories.Single(c => c.Category == DefaultSearchCategories.Scripts).Comparer;
+            Assert.True(comparer.Compare(Hit(item), Hit(property)) > 0);
+            Assert.True(comparer.Compare(Hit(property), Hit(item)) < 0);
         }
 
         [Fact]

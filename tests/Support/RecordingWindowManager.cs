@@ -80,6 +80,7 @@ namespace Jaldanex.Guide.Tests.Support
         public void ShowOverlay(object overlay, IWindowViewModel ownerViewModel, object anchor, bool modal)
         {
             Overlay = (overlay, ownerViewModel, anchor, modal);
+            ownerViewModel.ActivateOverlay(overlay, anchor, modal);
         }
 
         public void CloseOverlay()

@@ -167,9 +167,12 @@ namespace Jaldanex.Guide.Studio.Search.Controller
             return Overlay.SearchedVersion != null && !Equals(Overlay.SearchedVersion, _projectContext.DatabaseView.CheckedOutVersion);
         }
 
+        /// <summary>
+        /// Shows the overlay unless the main window shows it already (a dialog clears every window's overlay).
+        /// </summary>
         private void Show()
         {
-            if (Overlay.IsOpen)
+            if (_windowManager.MainWindow?.Overlay == Overlay)
             {
                 return;
             }

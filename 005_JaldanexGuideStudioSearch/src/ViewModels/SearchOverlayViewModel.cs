@@ -253,10 +253,10 @@ namespace Jaldanex.Guide.Studio.Search.ViewModels
             switch (args.Type)
             {
                 case SearchNavigationEventArgs.NavigationType.SelectNextSearchResult:
-                    _resultNavigator.SelectNext(SelectedResult);
+                    _resultNavigator.SelectNext(SelectedResultOrHeader);
                     break;
                 case SearchNavigationEventArgs.NavigationType.SelectPreviousSearchResult:
-                    _resultNavigator.SelectPrevious(SelectedResult);
+                    _resultNavigator.SelectPrevious(SelectedResultOrHeader);
                     break;
                 case SearchNavigationEventArgs.NavigationType.JumpToSearchResult:
                     JumpToElement(SelectedResult);
@@ -278,6 +278,11 @@ namespace Jaldanex.Guide.Studio.Search.ViewModels
             command.Invoke(cmd => cmd.Execute(item));
         }
 
+        /// <summary>
+        /// The selected result, else the selected category header, else null.
+        /// </summary>
+        private object SelectedResultOrHeader => (object)SelectedResult ?? Categories.FirstOrDefault(category => category.IsSelected);
+
         private bool IsAnySelected()
         {
             return Categories.Any(category => category.IsSelected || category.IsAnySelected());
@@ -295,10 +300,16 @@ namespace Jaldanex.Guide.Studio.Search.ViewModels
 
         /// <summary>
         /// Returns the category the item was added to. Returns null, adding nothing and leaving the
-        /// count unchanged, when no category is found or no result factory handles the part.
+        /// count unchanged, when the part is no longer in the project, no category is found or no
+        /// result factory handles the part.
         /// </summary>
         private SearchCategoryViewModel ReportSingleResult(IProjectContext projectContext, IModelPart resultPath, SearchResultFactories resultFactories)
         {
+            if (resultPath.GetNearest<IModule>() == null)
+            {
+                return null;
+            }
+
             var matchCategory = GetResultCategory(projectContext, resultPath, resultFactories);
             if (matchCategory == null)
             {
@@ -346,6 +357,8 @@ namespace Jaldanex.Guide.Studio.Search.ViewModels
 
         private void ClearResults()
         {
+            // The old hit's selection, preview and references go with it.
+            SelectResultCommand.Execute(null);
             foreach (var category in Categories)
             {
                 category.ClearResults();
