@@ -6,7 +6,7 @@ using Jaldanex.Guide.Ui.Tools;
 namespace Jaldanex.Guide.Studio.App
 {
     /// <summary>
-    /// Provides the application's dictionary: the search views.
+    /// Provides the application's dictionary: the search views and the element list.
     /// </summary>
     [Export(typeof(IResourceProvider))]
     public class AppResourceProvider : IResourceProvider

@@ -12,6 +12,7 @@ using Jaldanex.Guide.Studio.Editor.Property.Editor;
 using Jaldanex.Guide.Studio.Model.Actions;
 using Jaldanex.Guide.Studio.Model.Actions.Service;
 using Jaldanex.Guide.Studio.Model.Actions.Widget;
+using Jaldanex.Guide.Studio.Model.Asset;
 using Jaldanex.Guide.Studio.Model.Elements;
 using Jaldanex.Guide.Studio.Model.Elements.StateMachine;
 using Jaldanex.Guide.Studio.Model.Elements.StateMachine.Specialized;
@@ -21,6 +22,7 @@ using Jaldanex.Guide.Studio.Model.Elements.Value;
 using Jaldanex.Guide.Studio.Model.Elements.Widget;
 using Jaldanex.Guide.Studio.Model.StandardTypes.Property;
 using Jaldanex.Guide.Studio.Mvvm;
+using Jaldanex.Guide.Studio.Photoshop.ViewModels;
 using Jaldanex.Guide.Studio.TypeSystem;
 using Jaldanex.Guide.Studio.Workbench;
 using Jaldanex.Guide.Studio.Workbench.Controller;
@@ -43,7 +45,7 @@ namespace Jaldanex.Guide.Tests.Animation
         private readonly ProjectFixture _project = new ProjectFixture();
         private readonly CompositionContainer _container;
         private readonly WorkbenchViewModel _workbench;
-        private readonly Widget _dialog = new Widget(BuiltInTypes.View, "Screen");
+        private readonly Widget _dialog = new View { Name = "Screen" };
         private readonly Widget _button = new Widget(BuiltInTypes.Button, "Button");
 
         public AnimationTests()
@@ -51,7 +53,8 @@ namespace Jaldanex.Guide.Tests.Animation
             _container = new CompositionContainer(new TypeCatalog(typeof(VtaComponentFactory), typeof(VtaListViewModelFactory),
                 typeof(VtaContextMenuProvider), typeof(AnimationEditorFactory), typeof(VtaService), typeof(NavigationController),
                 typeof(ChangeAnimationOverlayController), typeof(RenameController), typeof(ModelElementService),
-                typeof(CopyPasteService), typeof(MenuFactory), typeof(ValueEditorProvider)), CompositionOptions.DisableSilentRejection);
+                typeof(CopyPasteService), typeof(MenuFactory), typeof(ValueEditorProvider), typeof(ProjectElementsFactory),
+                typeof(AssetComponentFactory), typeof(AssetRegistry)), CompositionOptions.DisableSilentRejection);
             _container.ComposeExportedValue<IDispatcher>(new ImmediateDispatcher());
             _container.ComposeExportedValue<IWindowManager>(new RecordingWindowManager());
             _dialog.Widgets.Add(_button);
@@ -103,6 +106,20 @@ namespace Jaldanex.Guide.Tests.Animation
 
             _workbench.PublishSelection(DefaultSelectionSources.Navigation, ModelSelection.FromParts(new ViewTemplate { Name = "Empty" }));
             Assert.Null(((VtaComponentViewModel)_workbench.ActivePart).VtaProperties);
+        }
+
+        [Fact]
+        public void PickingAHapticDialogInTheProjectPartShowsItsListsAndMakesItTheImportTarget()
+        {
+            var panel = (VtaComponentViewModel)_workbench.OpenPart("studio_vta_component");
+            var assets = (AssetComponentViewModel)_workbench.OpenPart("studio_asset_component");
+            var project = (ProjectElementsViewModel)_workbench.OpenPart("studio_project_elements");
+
+            project.SelectedElement = project.Elements.Single(e => e.Path == "Dialog/Screen");
+
+            Assert.Same(_dialog, panel.VtaProperties.SourceElement);
+            Assert.Equal(3, panel.VtaProperties.AnimationLists.Count());
+            Assert.Same(_dialog, assets.Target);
         }
 
         [Fact]

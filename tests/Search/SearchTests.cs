@@ -30,7 +30,6 @@ using Jaldanex.Guide.Studio.Workbench;
 using Jaldanex.Guide.Studio.Workbench.Controller;
 using Jaldanex.Guide.Studio.Workbench.ViewModels;
 using Jaldanex.Guide.Tests.Support;
-using Jaldanex.Guide.Tests.Workbench;
 using Jaldanex.Guide.Ui.Mvvm;
 using Jaldanex.Guide.Utilities;
 using Xunit;
@@ -68,7 +67,7 @@ namespace Jaldanex.Guide.Tests.Search
             {
                 typeof(ProjectService), typeof(SearchService), typeof(NavigationController), typeof(ModelPathController),
                 typeof(ThumbnailCache), typeof(StateMachineEditorFactoryService), typeof(Studio.Editor.Property.Editor.ValueEditorProvider),
-                typeof(WidgetPartFactory)
+                typeof(ProjectElementsFactory)
             }));
             _container = new CompositionContainer(catalog, CompositionOptions.DisableSilentRejection);
             _container.ComposeExportedValue<IDispatcher>(_dispatcher);
@@ -266,14 +265,14 @@ namespace Jaldanex.Guide.Tests.Search
         }
 
         [Fact]
-        public void JumpSelectsTheResultInTheWorkbench()
+        public void JumpOpensTheProjectPartWithTheResultSelected()
         {
             Run(() => _controller.Search("foo"));
 
             SearchBox.JumpCommand.Execute(null);
 
             Assert.Equal(new IModelPart[] { _button }, _workbench.Selection);
-            Assert.Equal("test_widgets", _workbench.ActivePart.PartId.FactoryId);
+            Assert.Equal("Home/FooButton", ((ProjectElementsViewModel)_workbench.ActivePart).SelectedElement.Path);
         }
 
         [Fact]
@@ -410,26 +409,6 @@ namespace Jaldanex.Guide.Tests.Search
                 item.Action();
                 item.Done.SetResult(true);
                 return true;
-            }
-        }
-
-        /// <summary>
-        /// A workbench part that shows widgets, for jumps.
-        /// </summary>
-        [Export(typeof(IDockablePartFactory))]
-        public class WidgetPartFactory : DockablePartFactoryBase
-        {
-            public WidgetPartFactory() : base("test_widgets")
-            {
-            }
-
-            public override string Title => "Widgets";
-
-            public override bool CanShow(IModelPart part) => part is IWidget;
-
-            protected override DockablePartViewModelBase CreatePartImpl(IWorkbenchViewModel workbench, WorkbenchPartId partId)
-            {
-                return new WorkbenchTests.TestPart(partId);
             }
         }
     }
