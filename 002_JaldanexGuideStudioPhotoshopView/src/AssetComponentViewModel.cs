@@ -63,7 +63,8 @@ namespace Jaldanex.Guide.Studio.Photoshop.ViewModels
         public ICommand RefreshCommand { get; }
 
         /// <summary>
-        /// The selected view, or the root widget of the selected template; null until one is selected, and for a template without a root.
+        /// The selected view, or the root widget of the selected template; null until one is selected,
+        /// and for a template without a root.
         /// </summary>
         public IWidget Target
         {
