@@ -34,8 +34,13 @@ namespace Jaldanex.Guide.Studio.Workbench
             _dispatcher = dispatcher;
         }
 
+        /// <summary>
+        /// The title of the menu entry and of the parts.
+        /// </summary>
+        public const string PartTitle = "Project";
+
         /// <inheritdoc />
-        public override string Title => "Project";
+        public override string Title => PartTitle;
 
         /// <inheritdoc />
         public override bool CanShow(IModelPart part)
@@ -71,7 +76,7 @@ namespace Jaldanex.Guide.Studio.Workbench
         {
             _projectContext = projectContext;
             _dispatcher = dispatcher;
-            Title = "Project";
+            Title = ProjectElementsFactory.PartTitle;
             RegisterService<ISelectionProducer>(_selectionProducer);
             RegisterService<ISelectionConsumer>(this);
             _projectContext.DatabaseView.CheckedOutVersionChanged += OnVersionChanged;
