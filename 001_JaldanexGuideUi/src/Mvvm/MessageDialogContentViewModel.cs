@@ -27,7 +27,18 @@ namespace Jaldanex.Guide.Ui.Mvvm
 
         public MessageType Type { get; set; }
 
-        public ICommand CopyCommand => new DelegateCommand(OnCopyCommand, CanCopy);
+        /// <summary>
+        /// One command for the dialog's life, told of each selection change.
+        /// </summary>
+        public ICommand CopyCommand { get; }
+
+        /// <summary>
+        /// Creates the content with its copy command.
+        /// </summary>
+        public MessageDialogContentViewModel()
+        {
+            CopyCommand = new DelegateCommand(OnCopyCommand, CanCopy);
+        }
 
         private bool CanCopy()
         {
@@ -41,7 +52,11 @@ namespace Jaldanex.Guide.Ui.Mvvm
         /// <summary>
         /// The view pushes each selection change here, and copy uses the latest text.
         /// </summary>
-        private void OnSelectionChanged(TextSelection selection) { Selection = selection.Text; }
+        private void OnSelectionChanged(TextSelection selection)
+        {
+            Selection = selection.Text;
+            ((DelegateCommand) CopyCommand).RaiseCanExecuteChanged();
+        }
 
         private string Selection { get; set; }
 

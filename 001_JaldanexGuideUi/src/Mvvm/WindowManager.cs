@@ -240,9 +240,9 @@ namespace Jaldanex.Guide.Ui.Mvvm
             // Create the Window that will control the displayed dialog
             var wnd = CreateNewWindow(dialogViewModel, ownerViewModel);
 
-            // CreateNewWindow has already registered the dialog, so the dialog's own view model
-            // also receives the empty modal overlay.
-            foreach (var openedWindow in _currentWindows.Keys)
+            // CreateNewWindow has already registered the dialog; every window but the dialog itself
+            // receives the empty modal overlay.
+            foreach (var openedWindow in _currentWindows.Keys.Where(window => window != dialogViewModel))
             {
                 openedWindow.ActivateOverlay(null, null, true);
             }

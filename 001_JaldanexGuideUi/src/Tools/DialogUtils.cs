@@ -219,6 +219,8 @@ namespace Jaldanex.Guide.Ui.Tools
             var cancelAction = CreateCancelAction(setResult, windowManager);
             var yesAction = CreateYesAction(setResult, windowManager);
             var noAction = CreateNoAction(setResult, windowManager);
+            // Escape belongs to Cancel alone here.
+            noAction.IsCancel = false;
 
             ShowDialog(title, content, new IDialogActionViewModel[] { yesAction, noAction, cancelAction }, windowManager, owner);
 
@@ -363,8 +365,8 @@ namespace Jaldanex.Guide.Ui.Tools
         }
 
         /// <summary>
-        /// No carries the cancel flag. In the Yes/No/Cancel dialog, No and Cancel both have
-        /// IsCancel set.
+        /// No carries the cancel flag. The Yes/No/Cancel dialog takes it off again, so that only
+        /// Cancel answers Escape.
         /// </summary>
         private static DefaultDialogActionViewModel CreateNoAction(Action<DialogResult> setResult, IWindowManager windowManager)
         {

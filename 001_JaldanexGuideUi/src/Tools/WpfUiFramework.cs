@@ -66,6 +66,12 @@ namespace Jaldanex.Guide.Ui.Tools
 
                 if (_state == State.Stopped)
                 {
+                    // WPF allows one Application per process, and a stopped one cannot run again.
+                    if (_app != null)
+                    {
+                        throw new InvalidOperationException("The WPF framework cannot be started again after it was stopped.");
+                    }
+
                     _state = State.Starting;
                     _wpfThread = new Thread(StartWpfInternal)
                     {
@@ -222,8 +228,8 @@ namespace Jaldanex.Guide.Ui.Tools
                     return;
                 }
 
-                // Shutdown makes Run return and ends the WPF thread. Setting Stopped lets a later
-                // start create a new thread.
+                // Shutdown makes Run return and ends the WPF thread. A later start fails, because
+                // WPF allows no second Application in the process.
                 _app.Dispatcher.Invoke(new Action(_app.Shutdown));
                 _state = State.Stopped;
             }
