@@ -167,22 +167,20 @@ namespace Jaldanex.Guide.Studio.Photoshop.ViewModels
         }
 
         /// <summary>
-        /// Gives the asset directory relative to the resource directory, found by comparing lengths
-        /// only. For example, resource "C:\P\Res" (8 chars) and asset directory "C:\P\Res\Icons"
-        /// give "Icons"; the + 1 skips the separator. A shorter asset directory is returned
-        /// unchanged.
+        /// Gives the asset directory relative to the resource directory. For example, resource
+        /// "C:\P\Res" (8 chars) and asset directory "C:\P\Res\Icons" give "Icons"; the + 1 skips
+        /// the separator. An asset directory outside the resource directory is returned unchanged.
         /// </summary>
         private string GetRelativeAssetDirectory(IProjectContext projectContext, string assetFile)
         {
             string assetDirectory = Path.GetDirectoryName(assetFile) ?? string.Empty;
             string resourceDirectory = projectContext.GetResourceDirectory();
-            int assetLength = assetDirectory.Length;
             int resourceLength = resourceDirectory.Length;
-            if (assetLength == resourceLength)
+            if (string.Equals(assetDirectory, resourceDirectory, StringComparison.OrdinalIgnoreCase))
             {
                 return string.Empty;
             }
-            else if (assetLength > resourceLength)
+            else if (assetDirectory.StartsWith(resourceDirectory + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase))
             {
                 return assetDirectory.Substring(resourceLength + 1);
             }

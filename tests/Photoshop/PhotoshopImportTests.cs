@@ -101,6 +101,18 @@ namespace Jaldanex.Guide.Tests.Photoshop
         }
 
         [Fact]
+        public void AnAssetOutsideTheResourceFolderRefersToItsImagesByFullPath()
+        {
+            var artwork = Path.Combine(_project.Folder, "Artwork", "Screens");
+            Directory.CreateDirectory(artwork);
+            File.Move(Path.Combine(_screens, "ui.psd"), Path.Combine(artwork, "ui.psd"));
+
+            var root = _controller.Import(_project.Context, new Asset(Path.Combine("Artwork", "Screens", "ui.psd"), PhotoshopAssetDescription.Psd), 0, 0);
+
+            Assert.Equal(Path.Combine(artwork, "ui", "Blue.png"), Image(root.Widgets[0]));
+        }
+
+        [Fact]
         public void GenerateImagesReplacesTheEarlierImageFolder()
         {
             Directory.CreateDirectory(Path.Combine(_screens, "ui"));
