@@ -156,7 +156,14 @@ namespace Jaldanex.Guide.Tests.Animation
             var first = entries.Animations.First();
             var second = entries.Animations.Last();
 
+            var changed = 0;
+            foreach (var command in new[] { properties.DeleteCommand, properties.CopyCommand, properties.PasteCommand, properties.ActivateRenameCommand })
+            {
+                command.CanExecuteChanged += (s, e) => changed++;
+            }
+
             properties.SelectedItem = first;
+            Assert.Equal(4, changed);
             properties.DeleteCommand.Execute(null);
             Assert.Same(second, properties.SelectedItem);
             Assert.Equal(new[] { second.ViewTransitionAnimation }, Configuration.Animations);

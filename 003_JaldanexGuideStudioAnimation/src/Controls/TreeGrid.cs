@@ -273,7 +273,7 @@ namespace Jaldanex.Guide.Studio.Animation.Controls
         {
             OnTreeLoaded(_contentTree, out _contentScrollViewer, OnContentScrollChanged);
 
-            var contentTreeScrollBar = _contentScrollViewer.FindVisualChild<ScrollBar>("PART_HorizontalScrollBar");
+            var contentTreeScrollBar = _contentScrollViewer?.FindVisualChild<ScrollBar>("PART_HorizontalScrollBar");
             if (contentTreeScrollBar == null)
             {
                 return;
@@ -346,7 +346,8 @@ namespace Jaldanex.Guide.Studio.Animation.Controls
 
         private void UpdateScrollViewerOffsets(ScrollViewer scrollViewer, ScrollChangedEventArgs args)
         {
-            scrollViewer.ScrollToVerticalOffset(args.VerticalOffset);
+            // The other column's ScrollViewer is null until its tree has loaded.
+            scrollViewer?.ScrollToVerticalOffset(args.VerticalOffset);
         }
 
         private TreeView GetTreeView(string partName)

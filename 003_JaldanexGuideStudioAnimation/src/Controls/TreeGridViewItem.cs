@@ -15,7 +15,7 @@ namespace Jaldanex.Guide.Studio.Animation.Controls
                 nameof(IsHovered), 
                 typeof(bool), 
                 typeof(TreeGridViewItem),
-                new PropertyMetadata(null));
+                new PropertyMetadata(false));
 
         public bool IsHovered
         {

@@ -58,7 +58,10 @@ namespace Jaldanex.Guide.Studio.Animation.ViewModel
                     return;
                 }
 
-                ((DelegateCommand)JumpToCommand).RaiseCanExecuteChanged();
+                foreach (DelegateCommand command in new[] { JumpToCommand, DeleteCommand, CopyCommand, PasteCommand, ActivateRenameCommand, ActivateRenameGlobalCommand })
+                {
+                    command.RaiseCanExecuteChanged();
+                }
 
 
                 // With nothing selected the source element itself becomes the selection, so the
@@ -184,13 +187,14 @@ namespace Jaldanex.Guide.Studio.Animation.ViewModel
         /// </summary>
         private async void PasteSelectedVta()
         {
-            // The target is read from SelectedItem when the action runs, not when the command
+            // Captured before awaiting, so the paste targets the item selected when the command
             // fired.
+            var targetVta = SelectedItem.ViewTransitionAnimation;
             var pastedVta = await ModelAction.Execute(_projectContext, (session, tx) =>
             {
                 var ctx = new PasteContext
                 {
-                    TargetElement = SelectedItem.ViewTransitionAnimation,
+                    TargetElement = targetVta,
                     ProjectContext = _projectContext
                 };
 
@@ -239,10 +243,10 @@ namespace Jaldanex.Guide.Studio.Animation.ViewModel
 
         private async void CopySelectedVta()
         {
-            // The copy runs as a queued action and reads SelectedItem when it executes, not when
-            // the command fired.
+            // The copy runs as a queued action on the item selected when the command fired.
+            var selectedVta = SelectedItem.ViewTransitionAnimation;
             var copyAction = new DelegateAction(() =>
-                _copyPasteService.Copy(_projectContext, SelectedItem.ViewTransitionAnimation), "copy",
+                _copyPasteService.Copy(_projectContext, selectedVta), "copy",
                 CancellationToken.None, true);
             await copyAction.ExecuteQueued();
         }
