@@ -390,26 +390,27 @@ namespace Jaldanex.Guide.Studio.Events.ViewModels
 
         private async void DeleteEvent(EventComponentViewModel viewModel)
         {
-            // The delete is queued and the selected event is read when the delegate runs, so the
-            // selection has to still be there at that moment.
+            // The delete is queued; the event selected when the command fired is captured first.
+            IEvent selectedEvent = viewModel.SelectedItem.Event;
             await viewModel.ProjectContext
-                .Execute(session => _modelElementService.DeleteElements(session, viewModel.ProjectContext, viewModel.SelectedItem.Event), ExecutionMode.Queued);
+                .Execute(session => _modelElementService.DeleteElements(session, viewModel.ProjectContext, selectedEvent), ExecutionMode.Queued);
             
             viewModel.RequestFocus();
         }
 
         private async void CopyEvent(EventComponentViewModel viewModel)
         {
-            await new DelegateAction(() => _copyPasteService.Copy(viewModel.ProjectContext, viewModel.SelectedItem.Event),
+            IEvent selectedEvent = viewModel.SelectedItem.Event;
+            await new DelegateAction(() => _copyPasteService.Copy(viewModel.ProjectContext, selectedEvent),
                 "copy", CancellationToken.None, true).ExecuteQueued();
         }
 
         private async void PasteEvent(EventComponentViewModel viewModel)
         {
-            // The paste target is the event selected when the queued delegate runs.
+            // The paste target is the event selected when the command fired.
+            IEvent targetEvent = viewModel.SelectedItem.Event;
             IModelElement element = await viewModel.ProjectContext.Execute((session, tx) =>
             {
-                IEvent targetEvent = viewModel.SelectedItem.Event;
                 PasteContext pasteContext = new PasteContext
                 {
                     TargetElement = targetEvent,
