@@ -128,7 +128,7 @@ namespace Jaldanex.Guide.Studio.Search.ViewModels
 		}
 
 		/// <summary>
-		/// Event is only overwritten when set, so a cleared event keeps showing the previous value.
+		/// Event follows the transition's event, also when it is cleared.
 		/// </summary>
 		private void Init(ITransition transition)
 		{
@@ -142,10 +142,7 @@ namespace Jaldanex.Guide.Studio.Search.ViewModels
 			ActionContent = transition.Action != null ? SCRIPT_INDICATOR : Resources.SearchPreview_None;
 			ConditionContent = transition.Condition != null ? SCRIPT_INDICATOR : Resources.SearchPreview_None;
 
-			if (transition.Event != null)
-			{
-				Event = transition.Event;
-			}
+			Event = transition.Event;
 		}
 
 		/// <summary>

@@ -29,10 +29,10 @@ namespace Jaldanex.Guide.Studio.Search.Views
             // that source is disposed once the bitmap is produced.
             using (GetHwndSource(contentPresenter))
             {
-                // The desired size is truncated to whole pixels. A size of 0 in either direction
-                // leaves nothing to render.
-                var bitmap = new RenderTargetBitmap((int)contentPresenter.DesiredSize.Width,
-                    (int)contentPresenter.DesiredSize.Height,
+                // The desired size is truncated to whole pixels, and is at least one pixel in each
+                // direction, so empty content gives an empty image.
+                var bitmap = new RenderTargetBitmap(Math.Max(1, (int)contentPresenter.DesiredSize.Width),
+                    Math.Max(1, (int)contentPresenter.DesiredSize.Height),
                     DPI, DPI,
                     PixelFormats.Default);
 
