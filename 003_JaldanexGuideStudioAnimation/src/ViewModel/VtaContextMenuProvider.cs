@@ -14,7 +14,7 @@ namespace Jaldanex.Guide.Studio.Animation.ViewModel
     {
         public string MenuId
         {
-            get { return "vta-contextmenu"; }
+            get { return VtaMenus.VTA_CONTEXT_MENU; }
         }
 
         public IEnumerable<IMenuItemViewModel> CreateMenuItems(object context)
