@@ -127,8 +127,7 @@ namespace Jaldanex.Guide.Studio.Animation.Controls
         private static void OnDelayChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var curveTrack = (CurveTrack) d;
-            var delayPropertyValue = GetCurvePropertyValue(e, curveTrack.Scaling);
-            Canvas.SetLeft(curveTrack, delayPropertyValue);
+            Canvas.SetLeft(curveTrack, GetCurvePropertyValue(e, curveTrack.Scaling));
         }
 
         private static double GetCurvePropertyValue(DependencyPropertyChangedEventArgs e, double scaling)
@@ -142,8 +141,7 @@ namespace Jaldanex.Guide.Studio.Animation.Controls
         /// </summary>
         private static object CoerceProperty(DependencyObject d, object value)
         {
-            var duration = (double) value;
-            return Math.Max(0, duration);
+            return Math.Max(0, (double) value);
         }
 
         private void RaiseDragStarted()

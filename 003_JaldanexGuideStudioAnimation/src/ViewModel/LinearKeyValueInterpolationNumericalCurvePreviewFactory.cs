@@ -102,8 +102,7 @@ namespace Jaldanex.Guide.Studio.Animation.ViewModel
             var yValue = interpolator.GetYValue(duration - x0);
             // invert y coordinates, because the coordinate system of WPF does have its y-axis pointing 
             // to the bottom, whereas a mathematical operation like this expects the y-axis poiting to the top.
-            var point = new Point(duration, -yValue);
-            return point;
+            return new Point(duration, -yValue);
         }
     }
 }

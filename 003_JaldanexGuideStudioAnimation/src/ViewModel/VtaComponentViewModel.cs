@@ -200,8 +200,7 @@ namespace Jaldanex.Guide.Studio.Animation.ViewModel
         public void RequestFocus()
         {
             // Does nothing when there is no property view model or no selected animation.
-            IViewTransitionAnimationViewModel selectedItem = VtaProperties?.SelectedItem;
-            selectedItem?.FocusTrigger.RequestFocus();
+            VtaProperties?.SelectedItem?.FocusTrigger.RequestFocus();
         }
     }
 }
