@@ -34,7 +34,7 @@ namespace Jaldanex.Guide.Studio.Animation.ViewModel
         /// caring about the element type.
         /// </summary>
         private IList<double> GetDoubleListFrom<TU>(IEnumerable<TU> list) => list.Select(input => Convert.ToDouble(input)).ToList();
-        private IList<double> GetPlainListValue(string propertyNames, IWidget curve) => GetDoubleListFrom(curve.GetListFromProperty<T>(propertyNames));
+        private IList<double> GetPlainListValue(string propertyName, IWidget curve) => GetDoubleListFrom(curve.GetListFromProperty<T>(propertyName));
 
         private IEnumerable<Point> SamplePoints(IWidget curve)
         {
@@ -92,13 +92,13 @@ namespace Jaldanex.Guide.Studio.Animation.ViewModel
             // Example: keys at 0 and 100 ms, duration 50, gives the value halfway between them.
             var x0 = lastPoint.X;
             var x1 = times[points.Count];
-            var durationInSeconds = x1 - x0;
+            var intervalInMs = x1 - x0;
             // Key times are expected to rise strictly; equal times would give a zero span here.
-            System.Diagnostics.Debug.Assert(durationInSeconds > 0);
+            System.Diagnostics.Debug.Assert(intervalInMs > 0);
 
             var y0 = lastPoint.Y;
             var y1 = values[points.Count];
-            var interpolator = new LinearInterpolationCurveFunction(y0, y1, durationInSeconds);
+            var interpolator = new LinearInterpolationCurveFunction(y0, y1, intervalInMs);
             var yValue = interpolator.GetYValue(duration - x0);
             // invert y coordinates, because the coordinate system of WPF does have its y-axis pointing 
             // to the bottom, whereas a mathematical operation like this expects the y-axis poiting to the top.

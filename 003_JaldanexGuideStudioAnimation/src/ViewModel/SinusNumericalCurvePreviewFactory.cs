@@ -48,9 +48,9 @@ namespace Jaldanex.Guide.Studio.Animation.ViewModel
             double durationInSeconds = durationInMs / 1000d;
             // Scales the sample count with duration so oscillations stay visible: 500 ms gives 30
             // samples, 4000 ms gives 120.
-            double pointsPerSecond = 30 * Math.Max(1d, durationInSeconds); // calculate at least 30 points per second
+            double sampleCount = 30 * Math.Max(1d, durationInSeconds); // calculate at least 30 points per second
             // Casting truncates, so 2.5 s gives 75 samples.
-            var points = CurveSampler.SampleCurve((int)pointsPerSecond, durationInMs, curveFunction).ToList();
+            var points = CurveSampler.SampleCurve((int)sampleCount, durationInMs, curveFunction).ToList();
             return PointNormalizer.NormalizePoints(points);
         }
     }
