@@ -38,7 +38,7 @@ namespace Jaldanex.Guide.Studio.Search
             }
 
             var template = modelPart.GetNearest<IWidgetTemplate>();
-            return (IModelPart)template ?? modelPart;
+            return template ?? modelPart;
         }
 
         public override bool CanHandleResult(IProjectContext projectContext, IModelPart modelPart)

@@ -55,7 +55,7 @@ namespace Jaldanex.Guide.Studio.Search
                 return vm;
             }
 
-            SetPreview(projectContext, vm, (IModelElement)container, name);
+            SetPreview(projectContext, vm, container, name);
             return vm;
         }
     }

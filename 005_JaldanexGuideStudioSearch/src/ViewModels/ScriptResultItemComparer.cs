@@ -143,8 +143,8 @@ namespace Jaldanex.Guide.Studio.Search.ViewModels
 
         private int CompareScriptsSameParentDynamic(IScriptFunction scriptX, IScriptFunction scriptY, IDpItem item)
         {
-            var propX = ((IModelPart) scriptX).Parent;
-            var propY = ((IModelPart) scriptY).Parent;
+            var propX = scriptX.Parent;
+            var propY = scriptY.Parent;
             // A datapool item may hold several scripted values, so scripts are ordered by function
             // only when they share the same value; otherwise they compare as equal.
             return Equals(propX, propY) ? CompareScriptsSameParentDynamic(scriptX, scriptY, (dynamic)propX) : 0;
@@ -152,16 +152,16 @@ namespace Jaldanex.Guide.Studio.Search.ViewModels
 
         private int CompareScriptsSameParentDynamic(IScriptFunction scriptX, IScriptFunction scriptY, IPropertyContainer container)
         {
-            var propX = ((IModelPart)scriptX).Parent;
-            var propY = ((IModelPart)scriptY).Parent;
+            var propX = scriptX.Parent;
+            var propY = scriptY.Parent;
             // Scripts under different properties of the container compare as equal; only scripts
             // of the same property recurse into the per-value ordering.
             return Equals(propX, propY) ? CompareScriptsSameParentDynamic(scriptX, scriptY, (dynamic)propX) : 0;
         }
         private int CompareScriptsSameParentDynamic(IScriptFunction scriptX, IScriptFunction scriptY, IWidgetProperty property)
         {
-            var propX = ((IModelPart)scriptX).Parent;
-            var propY = ((IModelPart)scriptY).Parent;
+            var propX = scriptX.Parent;
+            var propY = scriptY.Parent;
             return Equals(propX, propY) ? CompareScriptsSameParentDynamic(scriptX, scriptY, (dynamic)propX) : 0;
         }
 
