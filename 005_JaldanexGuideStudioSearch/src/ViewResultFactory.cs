@@ -33,8 +33,7 @@ namespace Jaldanex.Guide.Studio.Search
         public override string GetResultName(IProjectContext projectContext, IModelPart modelPart)
         {
             var widget = modelPart as IWidget;
-            var name = widget?.Name;
-            return name ?? string.Empty;
+            return widget?.Name ?? string.Empty;
         }
     }
 }

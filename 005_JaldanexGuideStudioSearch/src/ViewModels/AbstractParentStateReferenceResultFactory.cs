@@ -36,8 +36,7 @@ namespace Jaldanex.Guide.Studio.Search.ViewModels
 		{
 			IModelPart parentState = GetParentState(modelPart);
 			IModelPart childState = GetChildState(modelPart);
-			bool result = parentState != null && childState != null;
-			return result;
+			return parentState != null && childState != null;
 		}
 
 		public override IModelPart GetReferencingPart(IProjectContext projectContext, IModelPart modelPart)
@@ -51,9 +50,7 @@ namespace Jaldanex.Guide.Studio.Search.ViewModels
 		public override string GetReferenceName(IProjectContext projectContext, IModelPart modelPart)
 		{
 			ICompoundState parentState = GetParentState(modelPart);
-            string name = parentState.Name;
-
-            return name;
+			return parentState.Name;
 		}
 
 		/// <summary>
@@ -78,8 +75,7 @@ namespace Jaldanex.Guide.Studio.Search.ViewModels
 			IStateBase<TTag> childState = GetChildState(modelPart);
 
 			string stateName = GetStateName(projectContext, childState);
-			string referenceType = string.Format(Resources.SearchResult_State_ReferenceType_ParentState, stateName);
-			return referenceType;
+			return string.Format(Resources.SearchResult_State_ReferenceType_ParentState, stateName);
 		}
 
 		/// <summary>
@@ -105,14 +101,12 @@ namespace Jaldanex.Guide.Studio.Search.ViewModels
 
 		private ICompoundState GetParentState(IModelPart modelPart)
 		{
-			var parentState = SearchUtils.GetReferencingPart<ICompoundState<TTag>>(modelPart);
-			return parentState;
+			return SearchUtils.GetReferencingPart<ICompoundState<TTag>>(modelPart);
 		}
 
 		private IStateBase<TTag> GetChildState(IModelPart modelPart)
 		{
-			var childState = SearchUtils.GetReferencedPart<IStateBase<TTag>>(modelPart);
-			return childState;
+			return SearchUtils.GetReferencedPart<IStateBase<TTag>>(modelPart);
 		}
 	}
 }

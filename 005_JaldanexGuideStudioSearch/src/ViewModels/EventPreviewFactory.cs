@@ -30,8 +30,7 @@ namespace Jaldanex.Guide.Studio.Search.ViewModels
 
         public ISearchPreviewViewModel CreatePreview(IProjectContext projectContext, IModelPart modelPart)
         {
-            var evt = (IEvent)modelPart;
-            return new EventPreviewViewModel(evt, projectContext, _dispatcher);
+            return new EventPreviewViewModel((IEvent)modelPart, projectContext, _dispatcher);
         }
     }
 }

@@ -213,8 +213,7 @@ namespace Jaldanex.Guide.Studio.Search.ViewModels
             string nameX = nameGetter(scriptParentX, _projectContext);
             string nameY = nameGetter(scriptParentY, _projectContext);
             // Logical comparison treats digit runs as numbers, so "Item2" sorts before "Item10".
-            int result = WinApi.StrCmpLogicalW(nameX, nameY);
-            return result;
+            return WinApi.StrCmpLogicalW(nameX, nameY);
         }
 
         private int GetParentOrder(object scriptParent)

@@ -94,8 +94,7 @@ namespace Jaldanex.Guide.Studio.Search.ViewModels
 		{
 			var templateInstance = GetTemplateInstance(modelPart);
 			var templateReference = GetReferencedTemplate(modelPart);
-			string referenceType = string.Format(Resources.SearchResults_Template_ReferenceType_IsInstanceOf, templateInstance.Name, templateReference.Name);
-			return referenceType;
+			return string.Format(Resources.SearchResults_Template_ReferenceType_IsInstanceOf, templateInstance.Name, templateReference.Name);
 		}
 
 		/// <summary>
@@ -107,8 +106,7 @@ namespace Jaldanex.Guide.Studio.Search.ViewModels
 			var templateInstance = GetTemplateInstance(modelPart);
 			var rootWidget = templateInstance.GetRootWidget();
 			var rootTemplate = rootWidget.GetRootTemplate();
-			var iconPart = rootTemplate ?? (IModelPart)rootWidget;
-			return iconPart;
+			return rootTemplate ?? (IModelPart)rootWidget;
 		}
 
 		private static IWidgetTemplateInstance GetTemplateInstance(IModelPart modelPart)

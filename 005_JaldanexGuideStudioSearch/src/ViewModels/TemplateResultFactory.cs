@@ -17,8 +17,7 @@ namespace Jaldanex.Guide.Studio.Search.ViewModels
 		/// </summary>
 		public override bool CanHandleResult(IProjectContext projectContext, IModelPart modelPart)
 		{
-			var isVisualTemplateOrWidgetInTemplate = SearchUtils.IsVisualTemplateOrWidgetInTemplate(modelPart);
-			return isVisualTemplateOrWidgetInTemplate;
+			return SearchUtils.IsVisualTemplateOrWidgetInTemplate(modelPart);
 		}
 
 		public override SearchCategory GetResultCategory(IProjectContext projectContext, IModelPart modelPart)

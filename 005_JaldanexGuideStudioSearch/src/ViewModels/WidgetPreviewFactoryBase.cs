@@ -40,8 +40,7 @@ namespace Jaldanex.Guide.Studio.Search.ViewModels
             // The path view model must be initialised before it is handed to the preview view
             // model.
             _modelPathController.Init(modelPath, projectContext, breadcrumb);
-            var vm = new ViewPreviewViewModel(projectContext, _thumbnailCache, previewWidget, modelPath);
-            return vm;
+            return new ViewPreviewViewModel(projectContext, _thumbnailCache, previewWidget, modelPath);
         }
 
         protected string GetElementName(IProjectContext projectContext, IModelPart modelPart)
