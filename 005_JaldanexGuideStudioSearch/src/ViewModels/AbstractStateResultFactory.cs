@@ -22,12 +22,12 @@ namespace Jaldanex.Guide.Studio.Search.ViewModels
 
 		public override string GetResultName(IProjectContext projectContext, IModelPart modelPart)
 		{
-			IStateBase<TTag> superState = modelPart as IStateBase<TTag>;
-			if (superState == null)
+			IStateBase<TTag> state = modelPart as IStateBase<TTag>;
+			if (state == null)
 			{
 				return string.Empty;
 			}
-			return superState.ToPartName(projectContext);
+			return state.ToPartName(projectContext);
 		}
 
 		public override SearchCategory GetResultCategory(IProjectContext projectContext, IModelPart modelPart)

@@ -171,9 +171,9 @@ namespace Jaldanex.Guide.Studio.Search.ViewModels
 
             return category.Results.Cast<SearchResultItemViewModel>();
         }
-        private bool SelectResultItem(IEnumerable<SearchResultItemViewModel> category, int index)
+        private bool SelectResultItem(IEnumerable<SearchResultItemViewModel> results, int index)
         {
-            if (category == null)
+            if (results == null)
             {
                 return false;
             }
@@ -183,7 +183,7 @@ namespace Jaldanex.Guide.Studio.Search.ViewModels
                 return false;
             }
 
-            var result = category.Skip(index).FirstOrDefault();
+            var result = results.Skip(index).FirstOrDefault();
 
             return SelectResultItem(result);
         }

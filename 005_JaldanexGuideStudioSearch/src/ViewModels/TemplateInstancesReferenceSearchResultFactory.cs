@@ -47,9 +47,9 @@ namespace Jaldanex.Guide.Studio.Search.ViewModels
 				return false;
 			}
 
-			var instanceTemplateHaSameTemplateReference = object.Equals(templateInstance.Template, templateReference);
-			bool isVisualWidgetWidget = templateInstance.IsVisualWidget();
-			return instanceTemplateHaSameTemplateReference && isVisualWidgetWidget;
+			var isInstanceOfReferencedTemplate = object.Equals(templateInstance.Template, templateReference);
+			bool isVisualWidget = templateInstance.IsVisualWidget();
+			return isInstanceOfReferencedTemplate && isVisualWidget;
 		}
 
 		/// <summary>

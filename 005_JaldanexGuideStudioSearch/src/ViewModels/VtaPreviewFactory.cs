@@ -77,9 +77,9 @@ namespace Jaldanex.Guide.Studio.Search.ViewModels
         /// Walks widget, then animation, then configuration; the animation's parent must be an
         /// IViewTransitionAnimationConfiguration or the cast throws.
         /// </summary>
-        INamedModelElement GetVtaSourceFrom( IWidget animation )
+        INamedModelElement GetVtaSourceFrom( IWidget widget )
         {
-            var viewTransitionAnimation = (IViewTransitionAnimation)animation.Parent;
+            var viewTransitionAnimation = (IViewTransitionAnimation)widget.Parent;
             var viewTransitionAnimationConfiguration = (IViewTransitionAnimationConfiguration)viewTransitionAnimation.Parent;
             return viewTransitionAnimationConfiguration.ConvertSourceToWidgetOrTemplate().Element;
         }
