@@ -94,8 +94,8 @@ namespace Jaldanex.Guide.Studio.Photoshop.ViewModels
             // The temporary directory, log stream and logger are disposed when the run ends,
             // whether it succeeds or fails, so steps must finish with them before returning.
             using (var resourceDir = _fileService.CreateTemporaryDirectory(projectPath))
-            using (var resFileStream = _fileService.CreateNewFileStream(logFile))
-            using (var logger = new StreamLogger(resFileStream))
+            using (var logFileStream = _fileService.CreateNewFileStream(logFile))
+            using (var logger = new StreamLogger(logFileStream))
             {
                 progress.ProjectContext = projectContext;
                 progress.AssetFile = psdFile;
