@@ -12,6 +12,6 @@ namespace Jaldanex.Guide.Studio.Photoshop.ViewModels
         /// Registers the ".psd" extension as an asset type through MEF.
         /// </summary>
         [Export]
-        public static readonly IAssetDescription Psd = new AssetDescription(Resources.AssertDescription_Type_PSD, Resources.AssertDescription_Type_PSD_Tooltip, new string[] { ".psd" }, "Icon.PS-S");
+        public static readonly IAssetDescription Psd = new AssetDescription(Resources.AssetDescription_Type_PSD, Resources.AssetDescription_Type_PSD_Tooltip, new string[] { ".psd" }, "Icon.PS-S");
     }
 }

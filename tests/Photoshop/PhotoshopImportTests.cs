@@ -173,7 +173,7 @@ namespace Jaldanex.Guide.Tests.Photoshop
             var part = (AssetComponentViewModel) workbench.OpenPart("studio_asset_component");
 
             var asset = part.Assets.Single();
-            Assert.Equal(new[] { "ui.psd", Resources.AssertDescription_Type_PSD, "Icon.PS-S" }, new[] { asset.Name, asset.TypeName, asset.Icon });
+            Assert.Equal(new[] { "ui.psd", Resources.AssetDescription_Type_PSD, "Icon.PS-S" }, new[] { asset.Name, asset.TypeName, asset.Icon });
             Assert.False(asset.MenuItems.First().Command.CanExecute(null));
 
             workbench.PublishSelection(DefaultSelectionSources.Navigation, ModelSelection.FromParts(template.Root));

@@ -20,10 +20,10 @@ namespace Jaldanex.Guide.Studio.Photoshop
         public static CultureInfo Culture { get; set; }
 
         /// <summary>"Photoshop document"</summary>
-        public static string AssertDescription_Type_PSD => ResourceManager.GetString(nameof(AssertDescription_Type_PSD), Culture);
+        public static string AssetDescription_Type_PSD => ResourceManager.GetString(nameof(AssetDescription_Type_PSD), Culture);
 
         /// <summary>"Layered Photoshop image (.psd): import it as widgets or generate its layer images"</summary>
-        public static string AssertDescription_Type_PSD_Tooltip => ResourceManager.GetString(nameof(AssertDescription_Type_PSD_Tooltip), Culture);
+        public static string AssetDescription_Type_PSD_Tooltip => ResourceManager.GetString(nameof(AssetDescription_Type_PSD_Tooltip), Culture);
 
         /// <summary>"Photoshop import"</summary>
         public static string Dialog_Import_Success_Title => ResourceManager.GetString(nameof(Dialog_Import_Success_Title), Culture);
