@@ -124,9 +124,8 @@ namespace Jaldanex.Guide.Studio.Events.ViewModels
         /// </summary>
         private async Task CreateEventParameter(EventViewModel viewModel, IType type)
         {
-            IEventParameter p = await viewModel.ProjectContext
+            IEventParameter parameter = await viewModel.ProjectContext
                 .Execute(session => _eventService.AddParameter(session, viewModel.Event, type));
-            IEventParameter parameter = p;
             viewModel.IsExpanded = true;
             viewModel.SetSelectedParameter(parameter);
             viewModel.EditSelectedParameter();
