@@ -286,9 +286,7 @@ namespace Jaldanex.Guide.Studio.Events.ViewModels
             IList<IEvent> allEvents = projectContext.Project.Model.Events.Items;
             viewModel.VirtualEventList = EventViewModelListBuilder.Create(allEvents, projectContext, this, _taskManager, _eventService, viewModel, _dispatcher, _renameController);
 
-            // The cast assumes the view created for this list is a ListCollectionView; CustomSort
-            // and live shaping below depend on it.
-            ListCollectionView eventCollection = (ListCollectionView)viewModel.VirtualEventList.CreateView();
+            ListCollectionView eventCollection = viewModel.VirtualEventList.CreateView();
             // Setting CustomSort replaces any SortDescriptions, so ordering comes only from this
             // comparer.
             eventCollection.CustomSort = DefaultStringComparer.DefaultInstance;
