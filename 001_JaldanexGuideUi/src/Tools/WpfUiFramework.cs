@@ -39,7 +39,7 @@ namespace Jaldanex.Guide.Ui.Tools
         private static Thread _wpfThread;
         private static Application _app;
         private static IEnumerable<IResourceProvider> _resourceProviders;
-        private static IExceptionHandler _problemProvider;
+        private static IExceptionHandler _exceptionHandler;
 
         [ImportingConstructor]
         public WpfUiFramework([ImportMany]IEnumerable<IResourceProvider> resourcesProviders,
@@ -48,7 +48,7 @@ namespace Jaldanex.Guide.Ui.Tools
             // The fields are static, so every new instance replaces the providers and handler that
             // the shared WPF thread uses.
             _resourceProviders = resourcesProviders;
-            _problemProvider = exceptionHandler;
+            _exceptionHandler = exceptionHandler;
         }
 
         /// <summary>
@@ -115,7 +115,7 @@ namespace Jaldanex.Guide.Ui.Tools
         {
             try
             {
-                _problemProvider.Report(eventArgs.Exception);
+                _exceptionHandler.Report(eventArgs.Exception);
             }
             catch (ImportCardinalityMismatchException)
             {
