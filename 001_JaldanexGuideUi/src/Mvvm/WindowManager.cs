@@ -217,11 +217,11 @@ namespace Jaldanex.Guide.Ui.Mvvm
         public void CloseAllWindows()
         {
             // Because the Window changes the activeWindow by itself, the windows are stored in a copied list and worked on.
-            var _windows = _currentWindows.ToDictionary(currentWindow => currentWindow.Key, currentWindow => currentWindow.Value);
+            var windows = _currentWindows.ToDictionary(currentWindow => currentWindow.Key, currentWindow => currentWindow.Value);
 
             // Each successful close removes its entry from _currentWindows through OnWindowClosed.
             // Enumerating the live dictionary here would therefore fail after the first close.
-            foreach (var currentWindow in _windows)
+            foreach (var currentWindow in windows)
             {
                 // A cancelled close leaves that window open, and the loop continues with the next
                 // one.
