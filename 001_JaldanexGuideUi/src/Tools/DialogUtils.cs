@@ -71,8 +71,8 @@ namespace Jaldanex.Guide.Ui.Tools
         {
             // A null action falls back to the default handler, so links in the message always run
             // some command.
-            Action<string> cAction = action ?? DefaultHyperlinkAction(windowManager);
-            var content = CreateContentViewModel(description, instruction, type, cAction);
+            Action<string> commandAction = action ?? DefaultHyperlinkAction(windowManager);
+            var content = CreateContentViewModel(description, instruction, type, commandAction);
             return ShowOkDialog(title, content, windowManager, owner);
         }
 
@@ -108,8 +108,8 @@ namespace Jaldanex.Guide.Ui.Tools
         /// <param name="owner">(Optional) the owner on which the dialog shall be centered.</param>
         public static DialogResult ShowCloseDialog(string title, string description, string instruction, MessageType type, IWindowManager windowManager, IWindowViewModel owner = null, Action<string> action = null)
         {
-            Action<string> cAction = action ?? DefaultHyperlinkAction(windowManager);
-            var content = CreateContentViewModel(description, instruction, type, cAction);
+            Action<string> commandAction = action ?? DefaultHyperlinkAction(windowManager);
+            var content = CreateContentViewModel(description, instruction, type, commandAction);
             return ShowCloseDialog(title, content, windowManager, owner);
         }
 
@@ -147,8 +147,8 @@ namespace Jaldanex.Guide.Ui.Tools
         /// <param name="owner">(Optional) the owner on which the dialog shall be centered.</param>
         public static DialogResult ShowOkCancelDialog(string title, string description, string instruction, MessageType type, IWindowManager windowManager, IWindowViewModel owner = null, Action<string> action = null)
         {
-            Action<string> cAction = action ?? DefaultHyperlinkAction(windowManager);
-            var content = CreateContentViewModel(description, instruction, type, cAction);
+            Action<string> commandAction = action ?? DefaultHyperlinkAction(windowManager);
+            var content = CreateContentViewModel(description, instruction, type, commandAction);
             return ShowOkCancelDialog(title, content, windowManager, owner);
         }
 
@@ -184,8 +184,8 @@ namespace Jaldanex.Guide.Ui.Tools
         /// <param name="owner">(Optional) the owner on which the dialog shall be centered.</param>
         public static DialogResult ShowYesNoDialog(string title, string description, string instruction, MessageType type, IWindowManager windowManager, IWindowViewModel owner = null, Action<string> action = null)
         {
-            Action<string> cAction = action ?? DefaultHyperlinkAction(windowManager);
-            var content = CreateContentViewModel(description, instruction, type, cAction);
+            Action<string> commandAction = action ?? DefaultHyperlinkAction(windowManager);
+            var content = CreateContentViewModel(description, instruction, type, commandAction);
             return ShowYesNoDialog(title, content, windowManager, owner);
         }
         /// <summary>
@@ -238,8 +238,8 @@ namespace Jaldanex.Guide.Ui.Tools
         /// <param name="owner">(Optional) the owner on which the dialog shall be centered.</param>
         public static DialogResult ShowYesNoCancelDialog(string title, string description, string instruction, MessageType type, IWindowManager windowManager, IWindowViewModel owner = null, Action<string> action=null)
         {
-            Action<string> cAction = action ?? DefaultHyperlinkAction(windowManager);
-            var content = CreateContentViewModel(description, instruction, type, cAction);
+            Action<string> commandAction = action ?? DefaultHyperlinkAction(windowManager);
+            var content = CreateContentViewModel(description, instruction, type, commandAction);
             return ShowYesNoCancelDialog(title, content, windowManager, owner);
         }
 
