@@ -28,8 +28,7 @@ namespace Jaldanex.Guide.Ui.Tools
             
             return (hyperlink) =>
             { 
-                HyperlinkExecutor HyperlinkExecutor = new HyperlinkExecutor(windowManager);
-                HyperlinkExecutor.Start(hyperlink);
+                new HyperlinkExecutor(windowManager).Start(hyperlink);
             };
         }
 

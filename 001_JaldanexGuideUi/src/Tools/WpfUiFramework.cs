@@ -204,8 +204,7 @@ namespace Jaldanex.Guide.Ui.Tools
         {
             foreach (var window in _app.Windows)
             {
-                var w = window as Window;
-                w?.Close();
+                (window as Window)?.Close();
             }
         }
 
