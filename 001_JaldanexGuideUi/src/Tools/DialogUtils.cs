@@ -292,7 +292,7 @@ namespace Jaldanex.Guide.Ui.Tools
             // DialogViewModel.
             foreach (var action in actions)
             {
-                // Each action needs the dialog it belongs to, presumably so it can close that
+                // Each action needs the dialog it belongs to, so it can close that
                 // dialog after running its command.
                 action.DialogViewModel = dialogViewModel;
             }
